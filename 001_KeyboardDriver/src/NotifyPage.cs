@@ -1,0 +1,46 @@
+/*
+ * Base page for data-bound pages. It raises PropertyChanged and offers a setter helper that stores
+ * a backing field and reports the calling property by name.
+ */
+namespace KeyboardDriver
+{
+    using System;
+    using System.ComponentModel;
+    using System.Windows.Controls;
+    using System.Runtime.CompilerServices;
+
+    public  class NotifyPage : Page, INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void NotifyPropertyChanged(string propertyName = "")
+        {
+            if (this.PropertyChanged != null)
+            {
+                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>
+        /// CallerMemberName supplies the calling property's name. With setIfDiff, an equal value
+        /// (for example "A" over "A") or null over null raises nothing. Without it, every call
+        /// assigns and notifies.
+        /// </summary>
+        protected void SetValue<T>(ref T propertyName, T value, bool setIfDiff = false, [CallerMemberName] string fatherPropertyName = "")
+        {
+            if (setIfDiff)
+            {
+                if (propertyName != null ? !propertyName.Equals(value) : value != null)
+                {
+                    propertyName = value;
+                    NotifyPropertyChanged(fatherPropertyName);
+                }
+            }
+            else
+            {
+                propertyName = value;
+                NotifyPropertyChanged(fatherPropertyName);
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace BelteTor
+{
+    public class MacroHelper
+    {
+    }
+}
