@@ -7,11 +7,11 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using LangLibrary;
 using ToolLibrary;
+using KeyboardDriver;
 using UsbHidDevice;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Linq;
-using ToolLibrary.Serial;
 using System.CodeDom.Compiler;
 
 namespace BelteTor

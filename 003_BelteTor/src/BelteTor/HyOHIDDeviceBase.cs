@@ -1,4 +1,5 @@
 using System;
+using KeyboardDriver;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -1454,6 +1455,7 @@ namespace BelteTor
             Esport = 1,
             Turbo = 2,
             Invalid = 3,
+            OHID_DRIVER = 4,
         }
 
         public static List<Byte> DefaultColorList = new List<Byte>()

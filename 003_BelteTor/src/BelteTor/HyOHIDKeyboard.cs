@@ -1,4 +1,3 @@
-using HidApi;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -468,7 +467,7 @@ namespace BelteTor
             {
                 KeyLabelParam tmp = new KeyLabelParam();
                 var keyButton = KeyButtonInformations[index];
-                tmp.FunctionId = (short)(listButtons[index].FunctionId);
+                tmp.FunctionId = (byte)(listButtons[index].FunctionId);
                 tmp.Data = new byte[5];
                 Buffer.BlockCopy(listButtons[index].Data, 0, tmp.Data, 0, 5);
                 tmp.KeyId = (short)(listButtons[index].KeyId);

@@ -1,4 +1,6 @@
 using System;
+using KeyboardDriver;
+using ToolLibrary;
 using System.Windows.Forms;
 
 namespace BelteTor

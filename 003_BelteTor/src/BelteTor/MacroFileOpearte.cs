@@ -1,4 +1,6 @@
 using System;
+using KeyboardDriver;
+using ToolLibrary;
 using System.Collections.Generic;
 using System.IO;
 

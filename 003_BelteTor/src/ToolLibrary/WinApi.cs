@@ -9,7 +9,7 @@ namespace ToolLibrary
         public static int WM_COPYDATA = 0x004A;
         public static int UM_CHECK_STATE = WM_USER + 1;
         public static int UM_SET_COMMAND = WM_USER + 2;
-        public struct CopyDataStruct
+        public struct COPYDATASTRUCT
         {
             public IntPtr dwData;
             public int cbData;

@@ -69,6 +69,9 @@ namespace Win32API
 		public const UInt32 FILE_SHARE_READ = 0x00000001;
 		public const UInt32 FILE_SHARE_WRITE = 0x00000002;
 		public const Int32 OPEN_EXISTING = 3;
+		public const UInt32 FILE_FLAG_OVERLAPPED = 0x40000000;
+		public const Int32 HIDP_STATUS_SUCCESS = 0x00110000;
+		public const Int32 SPDRP_PHYSICAL_DEVICE_OBJECT_NAME = 0x0000000E;
 		/// <summary>
 		/// GetLastError returns this when an overlapped read or write was queued instead of
 		/// finishing at once; both async helpers branch on it.

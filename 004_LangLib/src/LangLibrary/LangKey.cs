@@ -357,9 +357,59 @@ namespace LangLibrary
         SOCDBindingGroup1,SOCDBindingGroup2,SOCDBindingGroup3,SOCDBindingGroup4,
 
         /// <summary>
-        /// HighKeyTips is the last member, so appending new members after it leaves every existing
-        /// number unchanged, whereas inserting earlier shifts all following values.
+        /// The members after HighKeyTips were appended, which leaves every earlier number
+        /// unchanged, whereas inserting earlier shifts all following values.
         /// </summary>
-        HighKeyTips
+        HighKeyTips,
+        ADVANCED_NAME, AddBrightess, BTPair, BossKey, BrightnessCircular, BrightnessDown,
+        BrightnessLoopDown, BrightnessLoopUp, BrightnessUp, Calc, CircleTimes, ColorWheel,
+        CombineKey, Cursor, CursorGesture, DIGITIZER_TOUCH_NAME, DPIStage, DPI_Cycle0,
+        DPI_Cycle_DOWN, DPI_Cycle_UP, DecBrightess, DefaultKey, DefaultProfile, Dks,
+        DoubleRotatingRainbow, Down, FN_NAME, FirmWareTest, Flower, Full,
+        GoToGroup, Group, GroupDown, GroupUp, HighPerformanceStatus, HorizontalWheel,
+        ID, JumpDown, JumpLoopDown, JumpLoopUp, JumpUp, KB_ADV_OFFICE,
+        KB_ASSIST_TOOLS, KB_CHANGE_RGB, KB_CONFIG_1, KB_CONFIG_2, KB_CONFIG_3, KB_CONFIG_4,
+        KB_DISABLE_KEY, KB_EDIT, KB_LOCK_WIN_KEY, KB_ONACE_KEY_SCAN, KB_SHORTCUT_WINDOW_MODE, KB_SLEEP,
+        KB_SYSTEM_OPTIONS, KB_TURN_OFF_MONITOR, KB_UNKNOWN, KB_VIRTUAL_DESKTOP, KB_WINDOW_MODE, KVMFuncs,
+        KVMPressDial, KVMRotation, Left, LeftKey, LightBackOff, LightBackOn,
+        LightDirBackward, LightOnoff, LightingModeBreath, LightingModeBrightness, LightingModeColor, LightingModeColorChange,
+        LightingModeColorLock, LightingModeEffect, LightingModeStatic, LoopDown, LoopUp, MACRO_DELAY,
+        MACRO_DOWN, MACRO_PRESS, MACRO_UP, MCrecord, MEDIA_LIGHT_DOWN, MEDIA_LIGHT_UP,
+        MEDIA_LOOP_PLAY, MEDIA_MICROPHONE_DOWN, MEDIA_MICROPHONE_MUTE, MEDIA_MICROPHONE_UP, MEDIA_MUTE, MEDIA_NEXT,
+        MEDIA_NEXT_PAGE, MEDIA_PLAY, MEDIA_PREV, MEDIA_PROV_PAGE, MEDIA_STOP, MEDIA_VOLUMEDOWN,
+        MEDIA_VOLUMEUP, MOUSE_SCENARIO_LIGHT, MacroTurboCursor, MacroType5, Magnetic, Marquee,
+        Menu_OpenApp, Menu_OpenWebsite, MotionPoint2, MovePane, MoveType, MultiMedia,
+        MuteKey, NAME_130_BREATH, NAME_130_LIGHTNING, NAME_130_OUTWARD, NAME_130_RAINBOW, NAME_130_RIPPLE,
+        NAME_130_SCROLLING, NAME_130_SPECTRUM, NAME_130_STAR, NAME_130_STATIC, NAME_CALCULATOR, NAME_CMD,
+        NAME_COMPUTER, NAME_ENTER, NAME_GAMEMODE, NAME_HOME, NAME_HYPERFIRE, NAME_LAYOUT_104,
+        NAME_LAYOUT_87, NAME_LIGHT, NAME_MACRO, NAME_MAIL, NAME_MEDIA, NAME_MLEFT,
+        NAME_MMID, NAME_MOUSE2, NAME_MRIGHT, NAME_MSDOWN, NAME_MSLEFT, NAME_MSRIGHT,
+        NAME_MSUP, NAME_MULTI_KEY, NAME_MUSIC, NAME_MUTE, NAME_NAVIGATIONKEY, NAME_NON,
+        NAME_OTHERFUNC, NAME_PAGEDOWN, NAME_PAGEUP, NAME_PLAY, NAME_SINGLE_KEY, NAME_STOP,
+        NAME_VOLDN, NAME_VOLUP, NAME_WEBSEARCH, NAME_ZOOMCTRL, NewString_STR_BACKGROUND_MODE, NewString_STR_FRONTGROUND_MODE,
+        NewString_STR_LIGHT, NewString_STR_SLEEP, NewString_STR_UNDERLOCK_WIN_KEY, NewString_STR_UNKOWN_VIDEO_VOLUME_PLAY, NewString_TEXT_DISABLE_PERFORMANCE_KEY, NewString_TEXT_ENABLE_PERFORMANCE_KEY,
+        NewString_TEXT_QUERY_PERFORMANCE_STATE, NextLightingModeColor, Off, OpenLightRightAway, Pause, Play,
+        PlayPauseKey, PreLightingModeColor, PsetKey, RainbowWave, Right, RightKey,
+        Running, SC_ADD_VIRTUAL_DESKTOP, SC_COMPUTER, SC_COPY, SC_CUT, SC_DEL_VIRTUAL_DESKTOP,
+        SC_FIND_BY_WEB, SC_FIND_MATCH, SC_FULL_SCREEN, SC_LOCK, SC_MAX_WIN, SC_MINIMIZE_ALL_WIN,
+        SC_MINIMIZE_WIN, SC_NEW, SC_NEXT_PAGE, SC_OPEN, SC_OPEN_STEELSERIES_WEBSITE, SC_OPEN_TIANMAO_WEBSITE,
+        SC_OPN_GAME_PLATFORM, SC_OPN_SCREEN_SHOT, SC_OPN_SYSTEM_ATTRI, SC_OPN_VOLUME_MIXER, SC_PASTE, SC_PRINT,
+        SC_PROV_PAGE, SC_REFRESH_PAGE, SC_REMOVE_VIRTUAL_DESKTOP, SC_RESTORE_READ_WIN, SC_RESTORE_WIN, SC_RUN_CMD,
+        SC_SAVE, SC_SEARCH, SC_SEARCH_BY_GOOGLE, SC_SELECT_ALL, SC_STOP_RECORD, SC_SWITCH_VIRTUAL_DESKTOP,
+        SC_SWITCH_VTURAL_DESKTOP, SC_TASK_MANAGE, SC_TASK_VIEW, SC_UNDO, SC_VIEW_DESKTOP, SC_ZHONG_SHURU,
+        STR_CLICK_DPI_DOWN, STR_CLICK_DPI_UP, STR_FN_KEY, STR_IS_DEFAULTS, STR_MOUSE_MOVE_DOWN, STR_MOUSE_MOVE_LEFT,
+        STR_MOUSE_MOVE_RIGHT, STR_MOUSE_MOVE_SLEWING, STR_MOUSE_MOVE_UP, STR_MOUSE_PERFORMANCE_DOWN, STR_MOUSE_PERFORMANCE_UP, STR_MOUSE_SCENARIO_DOWN,
+        STR_MOUSE_SCENARIO_UP, ScanNextTrackKey, ScanPreviousTrackKey, SecondMacro, ShortCutKey, ShortMacro,
+        ShortcutMacro, ShowAllApps, ShowAllWindows, Sine, SingleUp, SixColor,
+        SocdTravelMode, Spiral, Stacks, StarrySky, StaticColor, StopKey,
+        Swap, SwitchLayoutStateOne, SwitchLayoutStateThree, SwitchLayoutStateTwo, SwitchLightingModeGradient, TRAY_EXIT,
+        TRAY_RESTORE, Tablet, TrackingStart, TrackingStart_Bright, TrackingStart_Dark, TrackingStart_Half,
+        TrajectoryCtrl, TrajectoryFastPosition, TriggerTravelChange, TrubleButton, TrubleKey, TrubleWheel,
+        TurboCursorDown, TurboCursorLeft, TurboCursorRight, TurboCursorUp, US_KEYBOARD_STRING_BACKSPACE, US_KEYBOARD_STRING_BACK_KEY,
+        US_KEYBOARD_STRING_DOWN, US_KEYBOARD_STRING_DPI_KEY, US_KEYBOARD_STRING_FORWARD, US_KEYBOARD_STRING_FORWARD_KEY, US_KEYBOARD_STRING_HORIZONTAL_LEFT, US_KEYBOARD_STRING_HOROZITAL_RIGHT,
+        US_KEYBOARD_STRING_LEFT_MOUSE, US_KEYBOARD_STRING_MIDDLE_MOUSE, US_KEYBOARD_STRING_MUTEDCLICK, US_KEYBOARD_STRING_NONE, US_KEYBOARD_STRING_PLAY, US_KEYBOARD_STRING_Page_Down,
+        US_KEYBOARD_STRING_RIGHT_MOUSE, US_KEYBOARD_STRING_SLEEP, US_KEYBOARD_STRING_STOP, US_KEYBOARD_STRING_UP, UnknownKey, Up,
+        UserFunctionKey, VolumeFun, VoulmeAdd, VoulmeDes, WheelDown, WheelKey,
+        WheelUp, WinAndMacMode, WinLockOnoff, WirelessPair, WirelessPower
     }
 }
