@@ -105,7 +105,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             if (_keyParam != null)
             {
                 _keyParam.FunctionId = HyKeyTravelFunctionIndex.HyToggle;
-                _keyParam.WorkMode = 1;
+                _keyParam.WorkMode = 2;
                 _keyParam.Delay_TGL = (short)sldSTGLDelay.Value;
                 if (PageTravelBase.SaveAdvance != null)
                 {
