@@ -302,8 +302,8 @@ namespace UsbHidDevice
                 j = j + 5;
             }
 
-            _package.CheckSum = GetCheckSum(_package);
             _package.Len = (byte)(keys.Length * 5);
+            _package.CheckSum = GetCheckSum(_package);
             byte[] report = _package.ComboReportData();
 
             return CmdProcess(ref report, REPORT_SIZE);
