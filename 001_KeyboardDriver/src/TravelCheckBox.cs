@@ -10,7 +10,6 @@ using System.Windows;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Windows.Media.Animation;
-using BelteTor.View.Controls;
 
 namespace KeyboardDriver
 {

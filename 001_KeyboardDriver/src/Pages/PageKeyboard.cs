@@ -1,6 +1,4 @@
 using BelteTor;
-using KeyboardDriver.Controls;
-using KeyboardDriver.Functions;
 using LangLibrary;
 using System;
 using System.Collections.Generic;
