@@ -18,7 +18,7 @@ using System.Diagnostics;
 using System.Threading;
 
 using ToolLibrary;
-using LangLib;
+using LangLibrary;
 using BelteTor;
 
 namespace KeyboardDriver
@@ -83,6 +83,22 @@ namespace KeyboardDriver
         /// loaded. The return value tests only CurrentDevice, so a device chosen earlier also
         /// counts as success.
         /// </summary>
+        /// <summary>
+        /// Opens the program's Config.ini beside the executable, applies the language and exit
+        /// mode stored there and registers the keyboard models that CheckDevice scans for.
+        /// </summary>
+        public static void Init()
+        {
+            Ini = new IniOperator(Path.Combine(AppRunDir, "Config.ini"));
+            Language.SetLanguage(Ini.GetValue("System", "Language", "0") == "1" ? LanguageIndex.EN : LanguageIndex.CN);
+            ExitMode = Ini.GetValue("System", "ExitMode", "0") == "0" ? 0 : 1;
+            if (DeviceTypes.Count == 0)
+            {
+                DeviceTypes.Add(typeof(R68));
+                DeviceTypes.Add(typeof(M90_RT));
+            }
+        }
+
         public static bool CheckDevice()
         {
             DeviceBase.ScanDevice(ref AllDevices, ref WirelessDongles, ref AllVidPid, ref DeviceTypes, ref WlDeviceTypes, ref s_unsupportedVidPid);

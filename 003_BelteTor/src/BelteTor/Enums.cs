@@ -22,7 +22,8 @@ namespace BelteTor
 
     public enum MacroEventType { Key, Delay, KeyEvent, DelayEvent }
 
-    public enum HyKeyTravelFunctionIndex { None, DualKeyTrigger, DKS, GameSocdMode, HyToggle, TGL, MACRO, MT, ST }
+    // The pages name the advanced functions as DualKeyTrigger, GameSocdMode and HyToggle; the layout read names them DKS, ST and TGL.
+    public enum HyKeyTravelFunctionIndex { None, DKS, ST, TGL, MACRO, MT, DualKeyTrigger = DKS, GameSocdMode = ST, HyToggle = TGL }
 
     public enum OHIDWorkModeParam
     {
