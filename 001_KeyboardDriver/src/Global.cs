@@ -78,20 +78,13 @@ namespace KeyboardDriver
         private static BackgroundWorker bkgwDeviceChange = new BackgroundWorker();
 
         /// <summary>
-        /// Each scanned device loads its hardware details and, only if that works, its profiles; a
-        /// device that fails either step is dropped. CurrentDevice ends as the last device that
-        /// loaded. The return value tests only CurrentDevice, so a device chosen earlier also
-        /// counts as success.
-        /// </summary>
-        /// <summary>
-        /// Opens the program's Config.ini beside the executable, applies the language and exit
-        /// mode stored there and registers the keyboard models that CheckDevice scans for.
+        /// Opens the program's Config.ini beside the executable, applies the language stored
+        /// there and registers the keyboard models that CheckDevice scans for.
         /// </summary>
         public static void Init()
         {
             Ini = new IniOperator(Path.Combine(AppRunDir, "Config.ini"));
             Language.SetLanguage(Ini.GetValue("System", "Language", "0") == "1" ? LanguageIndex.EN : LanguageIndex.CN);
-            ExitMode = Ini.GetValue("System", "ExitMode", "0") == "0" ? 0 : 1;
             if (DeviceTypes.Count == 0)
             {
                 DeviceTypes.Add(typeof(R68));
@@ -99,6 +92,12 @@ namespace KeyboardDriver
             }
         }
 
+        /// <summary>
+        /// Each scanned device loads its hardware details and, only if that works, its profiles; a
+        /// device that fails either step is dropped. CurrentDevice ends as the last device that
+        /// loaded. The return value tests only CurrentDevice, so a device chosen earlier also
+        /// counts as success.
+        /// </summary>
         public static bool CheckDevice()
         {
             DeviceBase.ScanDevice(ref AllDevices, ref WirelessDongles, ref AllVidPid, ref DeviceTypes, ref WlDeviceTypes, ref s_unsupportedVidPid);
