@@ -284,7 +284,7 @@ namespace KeyboardDriver
 
                     MainWndHadle.Dispatcher.Invoke(new Action(delegate
                     {
-                        MainWndHadle.TogranDeviceChanged(tempNv.ChangeType, tempNv.Vid, tempNv.Pid, tempNv.DevType);
+                        MainWndHadle.WelverenDeviceChanged(tempNv.ChangeType, tempNv.Vid, tempNv.Pid, tempNv.DevType);
                     }));
                 }
 

@@ -103,7 +103,7 @@ namespace KeyboardDriver
             // in ExitMode 1 only hides the window behind it.
             this.trayIcon = new NotifyIcon();
             //创建托盘图标
-            this.trayIcon.Icon = Icon.ExtractAssociatedIcon(System.Windows.Forms.Application.ExecutablePath);
+            this.trayIcon.Icon = System.Drawing.Icon.ExtractAssociatedIcon(System.Windows.Forms.Application.ExecutablePath);
             this.trayIcon.Text = this.AppRealName;
 
             this.trayIcon.Visible = true;
@@ -113,9 +113,9 @@ namespace KeyboardDriver
                 new System.Windows.Forms.MouseEventHandler(this.TrayIcon_MouseClick);
 
             this.trayIcon.ContextMenuStrip = new ContextMenuStrip();
-            this.trayIcon.ContextMenuStrip.Items.Add(Language.GetText(LangKey.TRAY_RESTORE), null,
+            this.trayIcon.ContextMenuStrip.Items.Add(LangLibrary.Language.GetText(LangKey.TRAY_RESTORE), null,
                 this.OnRestoreClick);
-            this.trayIcon.ContextMenuStrip.Items.Add(Language.GetText(LangKey.TRAY_EXIT), null, this.OnExitClick);
+            this.trayIcon.ContextMenuStrip.Items.Add(LangLibrary.Language.GetText(LangKey.TRAY_EXIT), null, this.OnExitClick);
             this.trayIcon.Visible = true;
 
 

@@ -17,9 +17,9 @@ namespace KeyboardDriver.Windows
         public MacroNameWnd(string name)
         {
             InitializeComponent();
-            Title = Language.GetText(LangKey.InputMacroName);
-            btnOK.Content = Language.GetText(LangKey.OK);
-            btnCancel.Content = Language.GetText(LangKey.Cancel);
+            Title = LangLibrary.Language.GetText(LangKey.InputMacroName);
+            btnOK.Content = LangLibrary.Language.GetText(LangKey.OK);
+            btnCancel.Content = LangLibrary.Language.GetText(LangKey.Cancel);
             tbxName.Text = name;
         }
 

@@ -21,11 +21,11 @@ namespace KeyboardDriver.Windows
         public SettingWnd()
         {
             InitializeComponent();
-            foreach (LanguageIndex item in Language.AllLanguages)
+            foreach (LanguageIndex item in LangLibrary.Language.AllLanguages)
             {
-                cbxLanguage.Items.Add(Language.LanguageName(item));
+                cbxLanguage.Items.Add(LangLibrary.Language.LanguageName(item));
             }
-            cbxLanguage.SelectedIndex = Language.AllLanguages.IndexOf(Language.LangId);
+            cbxLanguage.SelectedIndex = LangLibrary.Language.AllLanguages.IndexOf(LangLibrary.Language.LangId);
             cbxStartupAuto.IsChecked = AutoStartManager.IsStartupEnabled();
             rbtnExitMode1.IsChecked = Global.ExitMode == 0;
             rbtnExitMode2.IsChecked = Global.ExitMode == 1;
@@ -35,19 +35,19 @@ namespace KeyboardDriver.Windows
 
         private void LoadString()
         {
-            tbLanguage.Text = Language.GetText(LangKey.Language);
-            cbxStartupAuto.Content = Language.GetText(LangKey.StartupAuto);
-            tbWhileClosing.Text = Language.GetText(LangKey.WhileClosing);
-            rbtnExitMode1.Content = Language.GetText(LangKey.ExitDriverMode1);
-            rbtnExitMode2.Content = Language.GetText(LangKey.ExitDriverMode2);
-            btnFactoryReset.Content = Language.GetText(LangKey.FactoryReset);
+            tbLanguage.Text = LangLibrary.Language.GetText(LangKey.Language);
+            cbxStartupAuto.Content = LangLibrary.Language.GetText(LangKey.StartupAuto);
+            tbWhileClosing.Text = LangLibrary.Language.GetText(LangKey.WhileClosing);
+            rbtnExitMode1.Content = LangLibrary.Language.GetText(LangKey.ExitDriverMode1);
+            rbtnExitMode2.Content = LangLibrary.Language.GetText(LangKey.ExitDriverMode2);
+            btnFactoryReset.Content = LangLibrary.Language.GetText(LangKey.FactoryReset);
         }
 
         private void cbxLanguage_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (_isInit || cbxLanguage.SelectedIndex < 0) return;
-            LanguageIndex langId = Language.AllLanguages[cbxLanguage.SelectedIndex];
-            Language.SetLanguage(langId);
+            LanguageIndex langId = LangLibrary.Language.AllLanguages[cbxLanguage.SelectedIndex];
+            LangLibrary.Language.SetLanguage(langId);
             Global.Ini.SetValue("System", "Language", ((int)langId).ToString());
             LoadString();
             Global.LanguageChanged?.Invoke();
@@ -69,7 +69,7 @@ namespace KeyboardDriver.Windows
         private void btnFactoryReset_Click(object sender, RoutedEventArgs e)
         {
             if (Global.CurrentDevice == null) return;
-            if (MessageBox.Show(Language.GetText(LangKey.ComfirmReset), Language.GetText(LangKey.FactoryReset), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+            if (MessageBox.Show(LangLibrary.Language.GetText(LangKey.ComfirmReset), LangLibrary.Language.GetText(LangKey.FactoryReset), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 Global.CurrentDevice.ResetProfile(0);
             }

@@ -30,7 +30,7 @@ namespace BelteTor
 
 
         public KeyButtonInformation(int keyid, string ketText, double left, double top, double width, double height,
-            double borderThickness)
+            double borderThickness = 1)
         {
             KeyId = keyid;
             KeyText = ketText;

@@ -277,6 +277,14 @@ namespace Win32API
 		}
 
 		/// <summary>
+		/// Reads the device path from the name field of a device-interface broadcast.
+		/// </summary>
+		public static unsafe string GetDevPath(DEV_BROADCAST_HANDLE* p)
+		{
+			return new string(p->dbch_name);
+		}
+
+		/// <summary>
 		/// Expects the notification handle that RegisterDeviceNotification returned, not the window
 		/// handle.
 		/// </summary>

@@ -22,6 +22,12 @@ namespace LangLibrary
     { CN = 0
     , EN = 1
     , NONE = 0xFF
+    // The pages test the language under these names as well. JP and BrazilianPortuguese are not
+    // in AllLanguages and have no theme, so they are never the current language.
+    , EN_US = EN
+    , English = EN
+    , JP = 2
+    , BrazilianPortuguese = 3
     }
 
     public static class Language
