@@ -221,7 +221,7 @@ namespace KeyboardDriver.Pages
             }
 
             hyDevice.GetFunctionParam();
-            List<KeyLabelParam> keyInfos = _isFnLayer ? hyDevice.KeyParamToKeyLabelParam(hyDevice.ObscFnKeyButtons) : hyDevice.KeyParamToKeyLabelParam(hyDevice.ObscKeyButtons);
+            IList<KeyLabelParam> keyInfos = _isFnLayer ? hyDevice.KeyParamToKeyLabelParam(hyDevice.ObscFnKeyButtons) : hyDevice.KeyParamToKeyLabelParam(hyDevice.ObscKeyButtons);
             foreach (KeyLabelParam info in keyInfos)
             {
                 KeyRadioButtonText rb = new KeyRadioButtonText();

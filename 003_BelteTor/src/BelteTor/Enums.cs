@@ -2,7 +2,8 @@
  * The enums the device library, the keyboard models and the program share: firmware and device
  * kinds, the device work modes, profile kinds, macro event kinds, the per-key travel functions and
  * work modes kept in HyKeyParam, the key function ids of the key assignment (FunctionIndex) and the
- * function codes written to the keyboard (DCS). Values the pages write as numbers (work modes 1, 2,
+ * function codes written to the keyboard (DCS) with the key page's names for some of them
+ * (FunctionIds, MouseButtonMapHeight). Values the pages write as numbers (work modes 1, 2,
  * 0x0B-0x0E, 0x20; text function 210) are kept; DCS codes that have a FunctionIndex twin share its
  * value so a key read back from the keyboard is named by the same function. FunctionItem numbers
  * the function groups of the key page (as KeyParam returns them), HyOHIDLedEffectIndex the effects
@@ -58,6 +59,17 @@ namespace BelteTor
         WIN_C_ATL, WIN_LOCK, RATE_TEST, SPEED, RGB_STRIP_MODE, RECEIVER, NANRF_TEST, TRAVEL_LOOP, RGB_TURN_ON, RGB_SIDE,
         LTR, RGB_LED, RGB_SUB_COLOR
     }
+
+    // The key page's names of the functions it assigns, valued as the DCS codes KeyDataToKeyCode
+    // turns into key codes. The keyboard has no DPI or light-optimal code of its own.
+    public enum FunctionIds
+    {
+        unused = (int)DCS.NONE, mouse_button = (int)DCS.MOUSE_BUTTON, mouse_wheel = (int)DCS.WHEEL, fixkey = (int)DCS.COMBINED, media = (int)DCS.CONSUMER,
+        macro = (int)DCS.MARCO, dpi = (int)FunctionIndex.DpiStageN, Light_OptimalMode = (int)DCS.LTR
+    }
+
+    // High byte of the key page's mouse codes: 0x0F01 and 0x0FFF are the wheel, 1 to 5 the buttons.
+    public enum MouseButtonMapHeight { mouse_button = 0, mouse_wheel = 0x0F }
 
     public enum FunctionItem
     {
