@@ -265,11 +265,11 @@ namespace KeyboardDriver
             this.btnMin.Style = this.btnExit.Style = (Style)this.FindResource("ButtonSystem");
 
             // The button images come from pack URIs into this assembly's embedded Images folder.
-            var uri = new System.Uri($"pack://application:,,,/{pathRoot};component/Images/Exit.png");
+            var uri = new System.Uri($"pack://application:,,,/{pathRoot.Name};component/Images/Exit.png");
             BitmapImage bitmapImage = new BitmapImage(uri);
             this.btnExit.ImagePath = bitmapImage;
 
-            uri = new System.Uri($"pack://application:,,,/{pathRoot};component/Images/Minimized.png");
+            uri = new System.Uri($"pack://application:,,,/{pathRoot.Name};component/Images/Minimized.png");
             bitmapImage = new BitmapImage(uri);
             this.btnMin.ImagePath = bitmapImage;
         }
