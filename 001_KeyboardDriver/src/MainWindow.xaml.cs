@@ -213,6 +213,7 @@ namespace KeyboardDriver
         public void InitWnd()
         {
             Global.Init();
+            this.tbkDisConnected.Text = LangLibrary.Language.GetText(LangKey.NoDevice);
 
             // Macros are read from disk before the device check, so MacroInfos is set even when no
             // keyboard is connected.
