@@ -72,5 +72,86 @@ namespace KeyboardDriver.Tests
             device.CloseDeviceHandle();
             Assert.False(device.SetKeyAssign(0, 0x2C, 0, 0x0005));
         }
+
+        [Fact]
+        public void LedEffectAndColoursAreReadBack()
+        {
+            HyUsbHidDeviceOHID device = OpenKeyboard();
+            foreach (byte effect in new byte[] { 3, 9 })
+            {
+                byte[] back = { effect, 2, 3, 4 }, colors = new byte[32];
+                for (int i = 0; i < colors.Length; i++) colors[i] = (byte)(i * effect);
+                Assert.True(device.SetLedEffect(0, 0, effect, (byte)(effect + 1), 2, 5, 1, 0, 1, back, colors));
+
+                byte efx = 0, brightness = 0, speed = 0, sleep = 0, open = 0, rgbSleep = 0, reverse = 0;
+                byte[] backRead = new byte[4], colorsRead = new byte[32];
+                Assert.True(device.GetLedEffect(0, 0, ref efx, ref brightness, ref speed, ref sleep, ref open, ref rgbSleep, ref reverse, ref backRead, ref colorsRead));
+                Assert.Equal(new byte[] { effect, (byte)(effect + 1), 2, 5, 1, 0x02 }, new[] { efx, brightness, speed, sleep, open, reverse });
+                Assert.Equal(back, backRead);
+                Assert.Equal(colors, colorsRead);
+            }
+        }
+
+        [Fact]
+        public void TravelAndRapidTriggerAreReadBackPerKey()
+        {
+            HyUsbHidDeviceOHID device = OpenKeyboard();
+            List<short> keys = new List<short> { 0x2C, 0x2D, 0x12 };
+            Assert.True(device.SetSingleTrigger(keys, new List<short> { 120, 200, 340 }));
+            Assert.True(device.SetRtFunctionMulti(keys, new List<int> { 0x010203, 30, 70000 }));
+
+            List<short> travels = new List<short>();
+            List<int> rapid = new List<int>();
+            Assert.True(device.GetSingleTrigger(new List<short> { 0x12, 0x2C }, ref travels));
+            Assert.True(device.GetRtFunction(keys, ref rapid));
+            Assert.Equal(new short[] { 340, 120 }, travels);
+            Assert.Equal(new[] { 0x010203, 30, 70000 }, rapid);
+        }
+
+        [Fact]
+        public void AdvancedKeysAreReadBackPerKey()
+        {
+            HyUsbHidDeviceOHID device = OpenKeyboard();
+            byte[] dks = { 0x04, 0x05, 0x06, 0x07, 0x01, 0x20, 0x04, 0x80, 0, 0, 0, 0, 0 };
+            Assert.True(device.SetTdksFunction((short)0x2C, dks));
+            Assert.True(device.SetMtFunction((short)0x2D, new byte[] { 4, 0, 5, 0, 20, 0 }));
+            Assert.True(device.SetMtFunction((short)0x2E, new byte[] { 6, 0, 7, 0, 30, 0 }));
+            Assert.True(device.SetTglFunction((short)0x2F, new byte[] { 8, 0, 200, 0 }));
+
+            byte[] read;
+            Assert.True(device.GetTdksFunction((short)0x2C, out read));
+            Assert.Equal(dks, read);
+            Assert.True(device.GetMtFunction((short)0x2E, out read));
+            Assert.Equal(new byte[] { 6, 0, 7, 0, 30, 0 }, read);
+            Assert.True(device.GetMtFunction((short)0x2D, out read));
+            Assert.Equal(new byte[] { 4, 0, 5, 0, 20, 0 }, read);
+            Assert.True(device.GetTglFunction((short)0x2F, out read));
+            Assert.Equal(new byte[] { 8, 0, 200, 0 }, read);
+        }
+
+        [Fact]
+        public void MacroDataAndProfileAreReadBack()
+        {
+            HyUsbHidDeviceOHID device = OpenKeyboard();
+            byte[] events = { 0x04, 0x01, 0x10, 0x00, 0x04, 0x00, 0x20, 0x00 };
+            Assert.True(device.WriteMarco(0x0100, 2, events));
+            Assert.True(device.SetKeyMacro(0x2C, 2, 0x0100));
+
+            byte[] read = null;
+            short len = 0, address = 0;
+            Assert.True(device.ReadMarco(0x0100, 2, ref read));
+            Assert.Equal(events, read);
+            Assert.True(device.GetKeyMacro(0x2C, ref len, ref address));
+            Assert.Equal(2, len);
+            Assert.Equal(0x0100, address);
+
+            byte profile = 0;
+            foreach (byte id in new byte[] { 2, 1 })
+            {
+                Assert.True(device.SwitchProfile(id));
+                Assert.True(device.GetProfileId(ref profile));
+                Assert.Equal(id, profile);
+            }
+        }
     }
 }
