@@ -1,5 +1,5 @@
 /*
- * Stand-in for the keyboard, for the tests under Mono only (mapped by tests/BelteTor.dll.config).
+ * Stand-in for the keyboard, for the tests under Mono only (mapped by tests/BelteTor.dll.config, built with ini_stub.c).
  * It exports the setupapi, hid and kernel32 calls that Win32API.UsbHidCtrl makes on the way to the
  * keyboard, and offers one HID interface of an M90_RT (VID 0x2E3C, PID 0x5745) with 65-byte
  * reports on usage page 0xFFA0. As the keyboard it answers each report with the report itself:

@@ -3,7 +3,7 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-gcc -shared -fPIC -o tests/bin/Debug/net48/libkeyboardstub.so stubs/keyboard_stub.c || exit 1
+gcc -shared -fPIC -o tests/bin/Debug/net48/libwin32stub.so stubs/keyboard_stub.c stubs/ini_stub.c || exit 1
 out=$(MONO_IOMAP=all mono "$runner" tests/bin/Debug/net48/KeyboardDriver.Tests.dll -noshadow 2>&1); rc=$?
 echo "$out"
 echo "$out" | sed -nE 's/.*Total: ([0-9]+), Errors: ([0-9]+), Failed: ([0-9]+), Skipped: ([0-9]+).*/\1 \2 \3 \4/p' | tail -1 |
