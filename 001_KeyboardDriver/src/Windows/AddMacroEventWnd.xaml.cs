@@ -16,7 +16,7 @@ namespace KeyboardDriver.Windows
     {
         private int _type;
 
-        public int KeyId { get; private set; }
+        public int KeyId { get { return KeyCode; } }
         public int KeyCode { get; private set; }
         public int Delay { get; private set; }
 
@@ -33,7 +33,7 @@ namespace KeyboardDriver.Windows
         {
             if (_type != 0) return;
             Key key = e.Key == Key.System ? e.SystemKey : e.Key;
-            KeyId = KeyCode = KeyInterop.VirtualKeyFromKey(key);
+            KeyCode = KeyInterop.VirtualKeyFromKey(key);
             tbxValue.Text = key.ToString();
             e.Handled = true;
         }
