@@ -58,11 +58,11 @@ namespace KeyboardDriver
         /// </summary>
         private static List<int> s_unsupportedVidPid = new List<int>();
 
-        public string ProductDllDir
+        public static string ProductDllDir
         {
             get
             {
-                return Global.AppRunDir + "Product";
+                return Path.Combine(Global.AppRunDir, "Product");
             }
         }
 
@@ -79,17 +79,17 @@ namespace KeyboardDriver
 
         /// <summary>
         /// Opens the program's Config.ini beside the executable, applies the language stored
-        /// there and registers the keyboard models that CheckDevice scans for.
+        /// there and hands the keyboard model DLLs in ProductDllDir to the DeviceBase scan that
+        /// CheckDevice runs. The program's folder becomes the current directory, which the macro
+        /// files are kept under, also when Windows starts the program at logon.
         /// </summary>
         public static void Init()
         {
+            Environment.CurrentDirectory = AppRunDir;
             Ini = new IniOperator(Path.Combine(AppRunDir, "Config.ini"));
             Language.SetLanguage(Ini.GetValue("System", "Language", "0") == "1" ? LanguageIndex.EN : LanguageIndex.CN);
-            if (DeviceTypes.Count == 0)
-            {
-                DeviceTypes.Add(typeof(R68));
-                DeviceTypes.Add(typeof(M90_RT));
-            }
+            s_productsDllPaths = Directory.GetFiles(ProductDllDir, "*.dll").OrderBy(p => p).ToList();
+            DeviceBase.SetDllPath(s_productsDllPaths);
         }
 
         /// <summary>
@@ -109,6 +109,8 @@ namespace KeyboardDriver
                 bool flag = true;
                 if (flag)
                     flag = dev.GetHardWare();
+                if (flag)
+                    dev.CreateDataDirectory(AppRunDir);
                 if(flag)
                     flag = dev.GetProfiles();
 
@@ -362,6 +364,8 @@ namespace KeyboardDriver
                 }
 
                 bool isSuccess = newDevice.GetHardWare();
+                if (isSuccess)
+                    newDevice.CreateDataDirectory(AppRunDir);
                 if (isSuccess)
                     isSuccess = newDevice.GetProfiles();
 
