@@ -311,11 +311,11 @@ namespace KeyboardDriver
                 List<int> list = new List<int>();
                 for (int i = 0; i < SelectKeys.Count; i++)
                 {
-                    // Each key's value packs three bytes. Bits 0-7 hold the trigger travel from
-                    // SingleTravel in 0.02 units; bits 8-15 hold the press distance and bits 16-23
+                    // Each key's value packs three bytes. Bits 0-7 hold the start travel from
+                    // InitTravel in 0.02 units; bits 8-15 hold the press distance and bits 16-23
                     // the release distance, both in 0.01 units. With all three at 1: 50 | 100 << 8
                     // | 100 << 16 = 50 + 25600 + 6553600 = 6579250.
-                    byte travel = (byte)(SingleTravel / 0.02);
+                    byte travel = (byte)(InitTravel / 0.02);
                     byte press = (byte)(RTPress / 0.01);
                     byte release = (byte)(RTRelease / 0.01);
                     list.Add(travel | (press<<8) | (release<<16));

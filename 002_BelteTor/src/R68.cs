@@ -6,7 +6,7 @@ namespace BelteTor
     /// Model description for one 68-key keyboard. It supplies the on-screen key layout, the
     /// supported lighting effect codes, and the default key actions with and without Fn.
     /// </summary>
-    public class R68 : HyOHIDKeyboard, ITravel
+    public class R68 : HyOHIDKeyboard, ITravel, ILed
     {
         /// <summary>
         /// Screen layout of the 68 keys, built once per instance. Each entry gives the key code,

@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 
 namespace BelteTor
 {
-    public class M90_RT : HyOHIDKeyboard, ITravel
+    public class M90_RT : HyOHIDKeyboard, ITravel, ILed
     {
         public static double Row1 = 10;
         public static double Row2 = 60;

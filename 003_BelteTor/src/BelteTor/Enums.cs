@@ -7,9 +7,9 @@
  * 0x0B-0x0E, 0x20; text function 210) are kept; DCS codes that have a FunctionIndex twin share its
  * value so a key read back from the keyboard is named by the same function. FunctionItem numbers
  * the function groups of the key page (as KeyParam returns them), HyOHIDLedEffectIndex the effects
- * the lighting page names, and EffectsMode the M90_RT effect list, which holds the same fifteen
- * codes in the same order as the R68 list. The raw-input device
- * record's kind and data parts (RIDevice) close the file.
+ * the lighting page names by their firmware codes, and EffectsMode the M90_RT effect list, which
+ * holds the same fifteen codes in the same order as the R68 list. The raw-input device record's
+ * kind and data parts (RIDevice) close the file.
  */
 namespace BelteTor
 {
@@ -77,13 +77,16 @@ namespace BelteTor
         Disable = 9, Fn = 10, Program = 11, Text = 12, DigitizerTouch = 13, Advance = 14
     }
 
+    // The firmware's effect codes, as the side-light conversions and HyLedRegion's image table use
+    // them; the effects neither shows follow from 21 on.
     public enum HyOHIDLedEffectIndex
     {
-        Static, Ripple, Wave, SingleUp, Traceless, Raindrop, Spiral, Full, Stacks, Swap, Running, Sine, Breathing, GradientWave,
-        ElasticBall, Bubble, SineCurve, Windmill, StarrySky, VortexCircle, WaveForm, CrossBeam, RotatingBeam, ColorWheel,
+        Static = 9, Ripple = 12, Wave = 13, SingleUp = 8, Raindrop = 14, Spiral = 17, Full = 18, Stacks = 19, Swap = 20,
+        Running = 15, Sine = 16, Breathing = 11, Traceless = 21, GradientWave, ElasticBall, Bubble, SineCurve, Windmill,
+        StarrySky, VortexCircle, WaveForm, CrossBeam, RotatingBeam, ColorWheel,
         DoubleRotatingRainbow, Hypoload, NoiseMap, RainbowWave, RadialRainbow, RotatingRainbow, SpectralCycling, Flower, Lightning,
         BreathingLoop, Comet, Marquee, Mosaic, MotionPoint, MotionPoint2, SunVisor, Magnetic, Smoothflicker, MovePane, DoubleSine,
-        Roc, Side_Off
+        Roc = 161, Side_Off = 160
     }
 
     public enum EffectsMode

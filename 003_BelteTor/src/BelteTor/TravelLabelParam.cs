@@ -34,7 +34,7 @@ namespace BelteTor
             Top = keyButton.Top;
             bool isRT = keyParam.WorkMode == (byte)OHIDWorkModeParam.RT;
             IsSingleTrigger = keyParam.WorkMode == (byte)OHIDWorkModeParam.SINGLE;
-            byte travel = IsSingleTrigger || isRT ? keyParam.SingleTriggerTravel : keyParam.Global_Travel;
+            byte travel = IsSingleTrigger ? keyParam.SingleTriggerTravel : isRT ? keyParam.InitTriggerTravel : keyParam.Global_Travel;
             KeyTravelTrigger = (travel * 0.02).ToString("0.00");
             KeyTravelRTTrigger = isRT ? (keyParam.QuickTriggerPressTravel * 0.01).ToString("0.00") : "";
             KeyTravelRTRelease = isRT ? (keyParam.QuickTriggerReleaseTravel * 0.01).ToString("0.00") : "";
