@@ -130,6 +130,27 @@ namespace KeyboardDriver.Tests
         }
 
         [Fact]
+        public void DksRecordOfThirteenBytesKeepsItsSensitivityAndACopyOfTheKeyIsIndependent()
+        {
+            HyUsbHidDeviceOHID device = OpenKeyboard();
+            // Four keys (two bytes each), four trigger conditions and the DKS sensitivity, as the
+            // advanced page sends them.
+            byte[] dks = { 0x04, 0, 0x05, 0, 0x06, 0, 0x07, 0, 0x01, 0x02, 0x04, 0x08, 0x30 };
+            Assert.True(device.SetTdksFunction((short)0x2C, dks));
+
+            List<BelteTor.HyKeyParam> keys = new List<BelteTor.HyKeyParam>();
+            device.GetDKSKeysParam(new List<byte> { 0x2C }, keys);
+            BelteTor.HyKeyParam key = Assert.Single(keys);
+            Assert.Equal(new short[] { 0x2C, 4, 5, 6, 7 }, new[] { key.KeyId, key.DKS_Key1, key.DKS_Key2, key.DKS_Key3, key.DKS_Key4 });
+            Assert.Equal(new byte[] { 1, 2, 4, 8, 0x30 }, new[] { key.TriggerCondition1, key.TriggerCondition2, key.TriggerCondition3, key.TriggerCondition4, key.Sensitivity_DKS });
+
+            // The advanced pages edit a clone: the key read from the keyboard stays as it was.
+            BelteTor.HyKeyParam edited = (BelteTor.HyKeyParam)key.Clone();
+            edited.DKS_Key1 = 9;
+            Assert.Equal(4, key.DKS_Key1);
+        }
+
+        [Fact]
         public void MacroDataAndProfileAreReadBack()
         {
             HyUsbHidDeviceOHID device = OpenKeyboard();

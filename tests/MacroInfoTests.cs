@@ -8,10 +8,11 @@ namespace KeyboardDriver.Tests
         [Fact]
         public void KeyAndDelayEventsBecomeTwoBytesEachAndAnOddListIsPadded()
         {
+            // The kinds PageMacro writes when it records or inserts events.
             MacroInfo macro = new MacroInfo();
-            macro.KeyInfors.Add(new KeyInfo { Type = MacroEventType.KeyEvent, KeyId = 0x41, Flag = 1 });
-            macro.KeyInfors.Add(new KeyInfo { Type = MacroEventType.DelayEvent, Delay = 300 });
-            macro.KeyInfors.Add(new KeyInfo { Type = MacroEventType.KeyEvent, KeyId = 0x41, Flag = 0 });
+            macro.KeyInfors.Add(new KeyInfo { Type = MacroEventType.Key, KeyId = 0x41, Flag = 1 });
+            macro.KeyInfors.Add(new KeyInfo { Type = MacroEventType.Delay, Delay = 300 });
+            macro.KeyInfors.Add(new KeyInfo { Type = MacroEventType.Key, KeyId = 0x41, Flag = 0 });
             macro.KeyInfo2MacroData();
 
             Assert.Equal(4, macro.KeyInfors.Count);

@@ -81,7 +81,8 @@ namespace KeyboardDriver
         /// Opens the program's Config.ini beside the executable, applies the language stored
         /// there and hands the keyboard model DLLs in ProductDllDir to the DeviceBase scan that
         /// CheckDevice runs. The program's folder becomes the current directory, which the macro
-        /// files are kept under, also when Windows starts the program at logon.
+        /// files are kept under, also when Windows starts the program at logon. A macro change
+        /// is written to the current keyboard, which re-binds its macro keys.
         /// </summary>
         public static void Init()
         {
@@ -90,6 +91,7 @@ namespace KeyboardDriver
             Language.SetLanguage(Ini.GetValue("System", "Language", "0") == "1" ? LanguageIndex.EN : LanguageIndex.CN);
             s_productsDllPaths = Directory.GetFiles(ProductDllDir, "*.dll").OrderBy(p => p).ToList();
             DeviceBase.SetDllPath(s_productsDllPaths);
+            MacroChanged = () => (CurrentDevice as HyOHIDKeyboard)?.UpdateHyKeyMacroParam();
         }
 
         /// <summary>

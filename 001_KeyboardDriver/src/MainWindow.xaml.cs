@@ -534,12 +534,8 @@ namespace KeyboardDriver
                 ++count;
             }
 
-            // Macros are pushed to hardware only when the current device is a HyOHIDKeyboard.
-            // Otherwise they are saved to disk only.
-            if (Global.CurrentDevice is HyOHIDKeyboard keyboard)
-            {
-                keyboard.SaveMacros();
-            }
+            // The keyboard gets them through Global.MacroChanged, which PageMacro raises after
+            // this: a HyOHIDKeyboard writes them and moves its macro keys to the new addresses.
         }
 
         public void GetMemoryMacro()

@@ -50,6 +50,8 @@ namespace KeyboardDriver.Pages
         {
             short keyId = (short)(((sender as RadioButton).DataContext as TravelLabelParam).KeyId & 0xFFFF);
             _selKey = Kbd.HyKeyParams.Find(k => k.KeyId == keyId);
+            if (_selKey != null)
+                PageKeyTest.ReadBinding(Kbd, _selKey);
             ShowPage();
         }
 
@@ -103,7 +105,8 @@ namespace KeyboardDriver.Pages
                     rtn = Kbd.SetTdksFunction(keyParam.KeyId, new byte[] {
                         (byte)keyParam.DKS_Key1, (byte)(keyParam.DKS_Key1 >> 8), (byte)keyParam.DKS_Key2, (byte)(keyParam.DKS_Key2 >> 8),
                         (byte)keyParam.DKS_Key3, (byte)(keyParam.DKS_Key3 >> 8), (byte)keyParam.DKS_Key4, (byte)(keyParam.DKS_Key4 >> 8),
-                        keyParam.TriggerCondition1, keyParam.TriggerCondition2, keyParam.TriggerCondition3, keyParam.TriggerCondition4 });
+                        keyParam.TriggerCondition1, keyParam.TriggerCondition2, keyParam.TriggerCondition3, keyParam.TriggerCondition4,
+                        keyParam.Sensitivity_DKS });
                     break;
                 case HyKeyTravelFunctionIndex.MT:
                     short delay = (short)(keyParam.Delay_MT / 10);

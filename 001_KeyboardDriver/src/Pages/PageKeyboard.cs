@@ -539,7 +539,7 @@ namespace KeyboardDriver.Pages
                     infor.GetContextDescription(newKey, _device);
                     newKey.Context = infor.Context;
 
-                    keyboard.SetKeyButtonFunction(newKey);
+                    keyboard.SetKeyButtonFunction(newKey, keyboard.CurrentProfile, (byte)(isFnLayer ? 1 : 0));
                     break;
                 }
             }

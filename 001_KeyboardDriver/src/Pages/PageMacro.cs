@@ -83,6 +83,17 @@ namespace KeyboardDriver.Pages
         }
         public void InitControl()
         {
+            btnStartRecord.Content = LangLibrary.Language.GetText(LangKey.StartRecord);
+            lbRecordDelay.Text = LangLibrary.Language.GetText(LangKey.RecordDelay);
+            lbFixedDelay.Text = LangLibrary.Language.GetText(LangKey.FixDelay);
+            lbDelay.Content = LangLibrary.Language.GetText(LangKey.Delay);
+            lbms.Content = LangLibrary.Language.GetText(LangKey.MS);
+            tbkDelay.Text = "10";
+            btnAdd.Content = LangLibrary.Language.GetText(LangKey.NewMacro);
+            btnDelete.Content = LangLibrary.Language.GetText(LangKey.Delete);
+            ((MenuItem)cmItem.Items[0]).Header = LangLibrary.Language.GetText(LangKey.InsertKbdKey);
+            ((MenuItem)cmItem.Items[1]).Header = LangLibrary.Language.GetText(LangKey.InsertDelay);
+            ((MenuItem)cmItem.Items[2]).Header = LangLibrary.Language.GetText(LangKey.Delete);
         }
 
         private void ExitPage()
@@ -217,6 +228,8 @@ namespace KeyboardDriver.Pages
             {
                 return;
             }
+            // The deleted macro's events are not kept: SelectionChanged would store them in the next one.
+            _selectIndex = -1;
             _macroInfos.RemoveAt(index);
             if (lvMarcoItem.Items.Count > 0)
             {

@@ -4,8 +4,11 @@
  * work modes kept in HyKeyParam, the key function ids of the key assignment (FunctionIndex) and the
  * function codes written to the keyboard (DCS) with the key page's names for some of them
  * (FunctionIds, MouseButtonMapHeight). Values the pages write as numbers (work modes 1, 2,
- * 0x0B-0x0E, 0x20; text function 210) are kept; DCS codes that have a FunctionIndex twin share its
- * value so a key read back from the keyboard is named by the same function. FunctionItem numbers
+ * 0x0B-0x0E, 0x20; text function 210) are kept. DCS takes the codes the model tables write: 6 keys
+ * and modifiers, 10 the Fn layers, and from the Fn tables 47 Win lock, 48 lighting speed, 54
+ * brightness, 55 lighting colour; MARCO to OTHER_OS holds the macro kinds only. DCS codes that have
+ * a FunctionIndex twin share its value so a key read back from the keyboard is named by the same
+ * function. FunctionItem numbers
  * the function groups of the key page (as KeyParam returns them), HyOHIDLedEffectIndex the effects
  * the lighting page names by their firmware codes, and EffectsMode the M90_RT effect list, which
  * holds the same fifteen codes in the same order as the R68 list. The raw-input device record's
@@ -21,7 +24,7 @@ namespace BelteTor
 
     public enum ProfileType { Normal, Game_WLDL, Game_WLLT_BASIC, Game_CSGO_BASIC, Game_CSGO, Game_APEX, Game_Rainbow }
 
-    public enum MacroEventType { Key, Delay, KeyEvent, DelayEvent }
+    public enum MacroEventType { Key, Delay, KeyEvent = Key, DelayEvent = Delay }
 
     // The pages name the advanced functions as DualKeyTrigger, GameSocdMode and HyToggle; the layout read names them DKS, ST and TGL.
     public enum HyKeyTravelFunctionIndex { None, DKS, ST, TGL, MACRO, MT, DualKeyTrigger = DKS, GameSocdMode = ST, HyToggle = TGL }
@@ -34,14 +37,14 @@ namespace BelteTor
 
     public enum FunctionIndex
     {
-        Off = 0, MouseButton, DoubleClick, DoubleClickLeft, TurboButton, Wheel, TurboWheel, HorizontalWheel, TurboHorizontalWheel,
-        CombineKey, CombineMouseKey, PowerKeys, MediaKeys, VendorKey, TurboKey, MacroType1, MacroType2, MacroType3, MacroType4,
+        Off = 0, MouseButton, DoubleClick, DoubleClickLeft, TurboButton, Wheel, CombineKey, HorizontalWheel, TurboHorizontalWheel,
+        TurboWheel, CombineMouseKey, PowerKeys, MediaKeys, VendorKey, TurboKey, MacroType1, MacroType2, MacroType3, MacroType4,
         DpiStageUp, DpiStageDown, DpiStageN, DpiStageCycleUp, DpiStageCycleDown, DpiOTF1, DpiOTF2,
         ProfileUp, ProfileDown, ProfileN, ProfileCycleUp, ProfileCycleDown,
         BrightnessUp, BrightnessDown, BrightnessCycleUp, BrightnessCycleDown, BrightnessStageUp, BrightnessStageDown, BrightnessAdjust,
-        LightingMode, LightingModeV2, LightingSpeed, LightingDirection, LightingColorAdjustV2, LightOnOff, StaticColor, TempLedStatic, StripMode, CheckRGB,
-        Cursor, TurboCursor, CursorLineMode, CursorWheelMode, CursorGestureMode, Digitizer, Controller, DialRotation, DialButton,
-        Program, Website, Focus, SnapShot, BlueToothPair, WirelessPair, SettingReset, WinMacSwitch, ShowBatteryLevel, LockWin, ShortWin,
+        LightingMode, LightingModeV2, Cursor, LightingDirection, LightingColorAdjustV2, LightOnOff, StaticColor, TempLedStatic, StripMode, LockWin,
+        LightingSpeed, TurboCursor, CursorLineMode, CursorWheelMode, CursorGestureMode, Digitizer, Controller, DialRotation, DialButton,
+        Program, Website, Focus, SnapShot, BlueToothPair, WirelessPair, SettingReset, WinMacSwitch, ShowBatteryLevel, CheckRGB, ShortWin,
         GameMode, GamingMode, HighPerformanceStatus, PollingRateSwitch, ReportRateChange, QuickScan, RFTest, WhiteLedTest,
         SwitchLayout, SwitchParam, TriggerTravelChange,
         Text = 210
@@ -51,13 +54,14 @@ namespace BelteTor
     {
         NONE = (int)FunctionIndex.Off, MOUSE_BUTTON = (int)FunctionIndex.MouseButton, WHEEL = (int)FunctionIndex.Wheel,
         HORIZON_WHEEL = (int)FunctionIndex.HorizontalWheel, COMBINED = (int)FunctionIndex.CombineKey, CONSUMER = (int)FunctionIndex.MediaKeys,
-        MARCO = (int)FunctionIndex.MacroType1, LOCK_WIN = (int)FunctionIndex.LockWin, FACTORY = (int)FunctionIndex.SettingReset,
-        RGB = (int)FunctionIndex.LightingMode, RGB_SPEED = (int)FunctionIndex.LightingSpeed, GAME_MODE = (int)FunctionIndex.GameMode,
-        QUICK_SCAN = (int)FunctionIndex.QuickScan, WIN_SHORT = (int)FunctionIndex.ShortWin,
-        MUSIC = 0x80, PROFILE_SWITCH, DOS, WINDOWS, MACOS, OTHER_OS, LAUNCH_APP, AUDIO_MARCO, LT_MARCO, TMKEY, RADICAL,
+        MARCO = (int)FunctionIndex.MacroType1, DOS, WINDOWS, MACOS, OTHER_OS, LOCK_WIN = (int)FunctionIndex.LockWin,
+        FACTORY = (int)FunctionIndex.SettingReset, RGB = (int)FunctionIndex.LightingMode, RGB_SPEED = (int)FunctionIndex.LightingSpeed,
+        GAME_MODE = (int)FunctionIndex.GameMode, QUICK_SCAN = (int)FunctionIndex.QuickScan, WIN_SHORT = (int)FunctionIndex.ShortWin,
+        TMKEY = 10, LTR = 54, RGB_LED = 55,
+        MUSIC = 0x80, PROFILE_SWITCH, LAUNCH_APP, AUDIO_MARCO, LT_MARCO, RADICAL,
         RGB_ADD_BANK, SWITCH_BLUETOOTH, CHANGE_COMBINATION, RGB_LIGHTH, RGB_LIGHTL, CONTINER, PROFILE_NAME, RT_SENSITIVE,
         WIN_C_ATL, WIN_LOCK, RATE_TEST, SPEED, RGB_STRIP_MODE, RECEIVER, NANRF_TEST, TRAVEL_LOOP, RGB_TURN_ON, RGB_SIDE,
-        LTR, RGB_LED, RGB_SUB_COLOR
+        RGB_SUB_COLOR
     }
 
     // The key page's names of the functions it assigns, valued as the DCS codes KeyDataToKeyCode

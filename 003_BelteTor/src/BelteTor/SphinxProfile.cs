@@ -471,7 +471,7 @@ namespace BelteTor
 
         public object Clone()
         {
-            return this;
+            return MemberwiseClone();
         }
     }
 

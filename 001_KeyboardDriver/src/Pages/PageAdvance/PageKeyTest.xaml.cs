@@ -29,23 +29,12 @@ namespace KeyboardDriver.Pages.PageAdvance
                 return;
             for (int i = 0; i < _keyboard.HyKeyParams.Count; i++)
             {
+                ReadBinding(_keyboard, _keyboard.HyKeyParams[i]);
                 if (_keyboard.HyKeyParams[i].FunctionId == HyKeyTravelFunctionIndex.DualKeyTrigger)
                 {
                     BindingParam bd = new BindingParam();
                     bd.KeyBindingType = "DKS";
                     bd.KeyCode = _keyboard.HyKeyParams[i].KeyId;
-                    byte[] rxdata;
-                    if (_keyboard.GetTdksFunction(_keyboard.HyKeyParams[i].KeyId, out rxdata))
-                    {
-                        _keyboard.HyKeyParams[i].DKS_Key1 = (short)(rxdata[0] | (rxdata[1] << 8));
-                        _keyboard.HyKeyParams[i].DKS_Key2 = (short)(rxdata[2] | (rxdata[3] << 8));
-                        _keyboard.HyKeyParams[i].DKS_Key3 = (short)(rxdata[4] | (rxdata[5] << 8));
-                        _keyboard.HyKeyParams[i].DKS_Key4 = (short)(rxdata[6] | (rxdata[7] << 8));
-                        _keyboard.HyKeyParams[i].TriggerCondition1 = rxdata[8];
-                        _keyboard.HyKeyParams[i].TriggerCondition2 = rxdata[9];
-                        _keyboard.HyKeyParams[i].TriggerCondition3 = rxdata[10];
-                        _keyboard.HyKeyParams[i].TriggerCondition4 = rxdata[11];
-                    }
                     foreach (var item in Global.CurrentDevice.KeyButtonInformations)
                     {
                         if ((_keyboard.HyKeyParams[i].DKS_Key1 & 0xffff) == item.KeyId)
@@ -73,13 +62,6 @@ namespace KeyboardDriver.Pages.PageAdvance
                 }
                 else if (_keyboard.HyKeyParams[i].FunctionId == HyKeyTravelFunctionIndex.MT)
                 {
-                    byte[] rxdata;
-                    if (_keyboard.GetMtFunction(_keyboard.HyKeyParams[i].KeyId, out rxdata))
-                    {
-                        _keyboard.HyKeyParams[i].DKS_Key1 = (short)(rxdata[2] | (rxdata[3] << 8));
-                        _keyboard.HyKeyParams[i].DKS_Key2 = (short)(rxdata[0] | (rxdata[1] << 8));
-                        _keyboard.HyKeyParams[i].Delay_MT = (short)((rxdata[4] | (rxdata[5] << 8)) * 10);
-                    }
                     BindingParam bd = new BindingParam();
                     bd.KeyBindingType = "MT";
                     bd.KeyCode = _keyboard.HyKeyParams[i].KeyId;
@@ -103,12 +85,6 @@ namespace KeyboardDriver.Pages.PageAdvance
                 }
                 else if (_keyboard.HyKeyParams[i].FunctionId == HyKeyTravelFunctionIndex.TGL)
                 {
-                    byte[] rxdata;
-                    if (_keyboard.GetTglFunction(_keyboard.HyKeyParams[i].KeyId, out rxdata))
-                    {
-                        _keyboard.HyKeyParams[i].DKS_Key1 = (short)(rxdata[0] | (rxdata[1] << 8));
-                        _keyboard.HyKeyParams[i].Delay_TGL = (short)(rxdata[2] | (rxdata[3] << 8));
-                    }
                     BindingParam bd = new BindingParam();
                     bd.KeyBindingType = "TGL";
                     bd.KeyCode = _keyboard.HyKeyParams[i].KeyId;
@@ -147,6 +123,46 @@ namespace KeyboardDriver.Pages.PageAdvance
             #endregion
         }
         #endregion
+
+        /// <summary>
+        /// Reads the DKS, MT or TGL binding that the keyboard holds for the key into its HyKeyParam.
+        /// </summary>
+        public static void ReadBinding(HyOHIDKeyboard keyboard, HyKeyParam key)
+        {
+            byte[] rxdata;
+            if (key.FunctionId == HyKeyTravelFunctionIndex.DualKeyTrigger)
+            {
+                if (keyboard.GetTdksFunction(key.KeyId, out rxdata))
+                {
+                    key.DKS_Key1 = (short)(rxdata[0] | (rxdata[1] << 8));
+                    key.DKS_Key2 = (short)(rxdata[2] | (rxdata[3] << 8));
+                    key.DKS_Key3 = (short)(rxdata[4] | (rxdata[5] << 8));
+                    key.DKS_Key4 = (short)(rxdata[6] | (rxdata[7] << 8));
+                    key.TriggerCondition1 = rxdata[8];
+                    key.TriggerCondition2 = rxdata[9];
+                    key.TriggerCondition3 = rxdata[10];
+                    key.TriggerCondition4 = rxdata[11];
+                    key.Sensitivity_DKS = rxdata[12];
+                }
+            }
+            else if (key.FunctionId == HyKeyTravelFunctionIndex.MT)
+            {
+                if (keyboard.GetMtFunction(key.KeyId, out rxdata))
+                {
+                    key.DKS_Key1 = (short)(rxdata[2] | (rxdata[3] << 8));
+                    key.DKS_Key2 = (short)(rxdata[0] | (rxdata[1] << 8));
+                    key.Delay_MT = (short)((rxdata[4] | (rxdata[5] << 8)) * 10);
+                }
+            }
+            else if (key.FunctionId == HyKeyTravelFunctionIndex.TGL)
+            {
+                if (keyboard.GetTglFunction(key.KeyId, out rxdata))
+                {
+                    key.DKS_Key1 = (short)(rxdata[0] | (rxdata[1] << 8));
+                    key.Delay_TGL = (short)(rxdata[2] | (rxdata[3] << 8));
+                }
+            }
+        }
 
         private void Btn_Click(object sender, System.Windows.RoutedEventArgs e)
         {
