@@ -82,8 +82,8 @@ namespace LangLibrary
                 {
                     s_langId = langId;
                     // The file name is the enum name: EN gives Themes/EN.xaml and CN gives
-                    // Themes/CN.xaml.
-                    string source = string.Format("pack://application:,,,/LangLib;Component/Themes/{0}.xaml", s_langId);
+                    // Themes/CN.xaml. EN is named outright, as EN_US and English share its value.
+                    string source = string.Format("pack://application:,,,/LangLib;Component/Themes/{0}.xaml", s_langId == LanguageIndex.EN ? nameof(LanguageIndex.EN) : s_langId.ToString());
                     generic.MergedDictionaries[0].Source = new Uri(source);
                 }
 
