@@ -48,11 +48,18 @@ namespace KeyboardDriver.Pages
 
         private void Key_Checked(object sender, RoutedEventArgs e)
         {
-            short keyId = (short)(((sender as RadioButton).DataContext as TravelLabelParam).KeyId & 0xFFFF);
+            SelectKey((short)(((sender as RadioButton).DataContext as TravelLabelParam).KeyId & 0xFFFF));
+            ShowPage();
+        }
+
+        /// <summary>
+        /// Picks the key and reads the DKS, MT or TGL binding it carries from the keyboard.
+        /// </summary>
+        private void SelectKey(short keyId)
+        {
             _selKey = Kbd.HyKeyParams.Find(k => k.KeyId == keyId);
             if (_selKey != null)
                 PageKeyTest.ReadBinding(Kbd, _selKey);
-            ShowPage();
         }
 
         private void Function_Checked(object sender, RoutedEventArgs e)
@@ -128,7 +135,7 @@ namespace KeyboardDriver.Pages
             if (rtn)
                 SaveProfiles();
             Kbd.ReloadModeLayout();
-            _selKey = Kbd.HyKeyParams.Find(k => k.KeyId == keyParam.KeyId);
+            SelectKey(keyParam.KeyId);
             InitButtonInfo();
             ShowPage();
         }
