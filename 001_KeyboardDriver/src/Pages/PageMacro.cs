@@ -102,6 +102,8 @@ namespace KeyboardDriver.Pages
             {
                 _macroInfos[_selectIndex].KeyInfors = _keyInformation.ToList<KeyInfo>();
             }
+            foreach (MacroInfo macro in _macroInfos)
+                CheckMacroEvent(ref macro.KeyInfors);
             new Thread(CheckAllMacros1).Start();
         }
 
@@ -357,7 +359,7 @@ namespace KeyboardDriver.Pages
                 tbkDelay.IsEnabled = true;
                 cbxRecordDelay.IsEnabled = true;
                 cbxFixedDelay.IsEnabled = true;
-                if  (_keyInformation.Count > 0)
+                if  (_keyInformation.Count > 0 && _selectIndex != -1)
                 {
                     KeyInfo firstKeyInfo = new KeyInfo();
                     firstKeyInfo.Delay = 0;
@@ -365,9 +367,11 @@ namespace KeyboardDriver.Pages
                     firstKeyInfo.GetInforString();
                     _keyInformation.Add(firstKeyInfo);
                     _macroInfo.KeyInfors = new List<KeyInfo>(_keyInformation);
-                    _macroInfo.Name = _macroInfos[_macroInfos.Count - 1].Name;
-                    _macroInfos[_macroInfos.Count - 1] = _macroInfo;
-                    lvMarcoItem.SelectedIndex = _macroInfos.Count - 1;
+                    // Replacing the selected macro clears the selection, so its index is kept first.
+                    int index = _selectIndex;
+                    _macroInfo.Name = _macroInfos[index].Name;
+                    _macroInfos[index] = _macroInfo;
+                    lvMarcoItem.SelectedIndex = index;
                 }
             }
         }
@@ -570,6 +574,8 @@ namespace KeyboardDriver.Pages
                         keyInfos[i].Delay = keyInfos[i].Delay + keyInfos[i + 1].Delay;
                         keyInfos[i].GetInforString();
                         keyInfos.RemoveAt(i + 1);
+                        i--;
+                        continue;
                     }
                     //检查两个按键指令之间加入延时
                     if (keyInfos[i].Type==MacroEventType.Key&& keyInfos[i + 1].Type == MacroEventType.Key)
