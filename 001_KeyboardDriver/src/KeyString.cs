@@ -122,7 +122,7 @@ namespace KeyboardDriver
         /// </summary>
         public static Dictionary<short, string> MouseFuncDict = new Dictionary<short, string>()
         {
-            { 1, Language.GetText(LangKey.NAME_MLEFT)},{ 2, Language.GetText(LangKey.NAME_MMID)},{ 3, Language.GetText(LangKey.NAME_MRIGHT)},
+            { 1, Language.GetText(LangKey.NAME_MLEFT)},{ 2, Language.GetText(LangKey.NAME_MRIGHT)},{ 3, Language.GetText(LangKey.NAME_MMID)},
             {5,Language.GetText(LangKey.NAME_MSLEFT) },{4,Language.GetText(LangKey.NAME_MSRIGHT) },{3841,Language.GetText(LangKey.NAME_MSUP) },{4095,Language.GetText(LangKey.NAME_MSDOWN) }
         };
         /// <summary>
@@ -185,7 +185,7 @@ namespace KeyboardDriver
             };
             MouseFuncDict = new Dictionary<short, string>()
             {
-                { 1, Language.GetText(LangKey.NAME_MLEFT)},{ 2, Language.GetText(LangKey.NAME_MMID)},{ 3, Language.GetText(LangKey.NAME_MRIGHT)},
+                { 1, Language.GetText(LangKey.NAME_MLEFT)},{ 2, Language.GetText(LangKey.NAME_MRIGHT)},{ 3, Language.GetText(LangKey.NAME_MMID)},
                 {5,Language.GetText(LangKey.NAME_MSLEFT) },{4,Language.GetText(LangKey.NAME_MSRIGHT) },{3841,Language.GetText(LangKey.NAME_MSUP) },{4095,Language.GetText(LangKey.NAME_MSDOWN) }
             };
             FuncStrings = new List<string>()

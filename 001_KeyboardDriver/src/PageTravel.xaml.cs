@@ -1,7 +1,8 @@
 /*
  * Builds a canvas of key check boxes from the keyboard's key parameters. The user picks keys by
  * clicking, by dragging across them, or with the select-all and clear buttons, and the chosen key
- * ids are collected into SelectKeys when the mouse button is released on the canvas. The global
+ * ids are collected into SelectKeys as boxes are checked and unchecked, and again when the mouse
+ * button is released on the canvas. The global
  * slider and the three apply buttons convert the page's travel values to device units, send them
  * through the keyboard object, save profiles, then rebuild the canvas. Keys whose device WorkMode
  * is 32, 1, 2 or 11 to 14 get a tag and a locked special style. PageTravelBase holds the bound
@@ -191,9 +192,13 @@ namespace KeyboardDriver
         }
         private void KeyCheckBox_Unchecked(object sender, System.Windows.RoutedEventArgs e)
         {
+            SelectKeys.Remove((short)((sender as TravelCheckBox).DataContext as TravelLabelParam).KeyId);
         }
         private void KeyCheckBox_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
+            short keyId = (short)((sender as TravelCheckBox).DataContext as TravelLabelParam).KeyId;
+            if (!SelectKeys.Contains(keyId))
+                SelectKeys.Add(keyId);
         }
 
 
@@ -242,7 +247,8 @@ namespace KeyboardDriver
         private void cvsButtons_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // Rebuilds the selection from scratch on every left-button release over the canvas,
-            // which covers both clicks and the end of a drag. Keys are added in canvas order, and
+            // which covers the end of a drag; a clicked box toggles after this, and its Checked or
+            // Unchecked handler adds or removes its id. Keys are added in canvas order, and
             // with no box checked the list ends empty.
             SelectKeys.Clear();
             // Every child is cast to TravelCheckBox, so the canvas must hold only these boxes.
@@ -271,10 +277,10 @@ namespace KeyboardDriver
             GlobalTravel = sldGlobal.Value;
             if (_keyboard != null)
             {
-                // Converts to device units by dividing by 0.02 and truncating: 2.0 gives 100, and
-                // InitPage reads back 100 × 0.02 = 2.0. Any fraction of a unit is dropped, and a
+                // Converts to device units by dividing by 0.02 and rounding: 2.0 gives 100, and
+                // InitPage reads back 100 × 0.02 = 2.0. A fraction of a unit is rounded, and a
                 // quotient above 255 does not fit the byte.
-                _keyboard.KeySensitivities.Dt_dB = (byte)(GlobalTravel / 0.02);
+                _keyboard.KeySensitivities.Dt_dB = (byte)Math.Round(GlobalTravel / 0.02);
                 // The order is device write, then profile save, then a redraw so the key labels
                 // show the new values.
                 _keyboard.SetDeviceSensitivity();
@@ -291,10 +297,10 @@ namespace KeyboardDriver
                 List<byte> list = new List<byte>();
                 for (int i = 0; i < SelectKeys.Count; i++)
                 {
-                    // Every selected key gets the same value, SingleTravel / 0.02 truncated to a
+                    // Every selected key gets the same value, SingleTravel / 0.02 rounded to a
                     // byte, so the list runs parallel to SelectKeys; with SingleTravel 1 each
                     // entry is 50.
-                    list.Add((byte)(SingleTravel / 0.02));
+                    list.Add((byte)Math.Round(SingleTravel / 0.02));
                 }
                 _keyboard.SaveSingleKeyTriggerParam(SelectKeys, list, false);
                 _keyboard.SaveProfiles();
@@ -315,9 +321,9 @@ namespace KeyboardDriver
                     // InitTravel in 0.02 units; bits 8-15 hold the press distance and bits 16-23
                     // the release distance, both in 0.01 units. With all three at 1: 50 | 100 << 8
                     // | 100 << 16 = 50 + 25600 + 6553600 = 6579250.
-                    byte travel = (byte)(InitTravel / 0.02);
-                    byte press = (byte)(RTPress / 0.01);
-                    byte release = (byte)(RTRelease / 0.01);
+                    byte travel = (byte)Math.Round(InitTravel / 0.02);
+                    byte press = (byte)Math.Round(RTPress / 0.01);
+                    byte release = (byte)Math.Round(RTRelease / 0.01);
                     list.Add(travel | (press<<8) | (release<<16));
                 }
                 // One packed value per key id, in the same order as SelectKeys.
@@ -331,13 +337,13 @@ namespace KeyboardDriver
         private void btnSelectAll_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // Checks every box, including disabled special-mode ones, and lists their ids
-            // directly, because setting IsChecked in code raises no mouse-up on the canvas.
+            // directly, because boxes that are checked already raise no Checked event.
             SelectKeys.Clear();
             foreach (TravelCheckBox item in cvsButtons.Children)
             {
-                item.IsChecked = true;
                 TravelLabelParam label = item.DataContext as TravelLabelParam;
                 SelectKeys.Add((short)label.KeyId);
+                item.IsChecked = true;
             }
         }
 
@@ -347,7 +353,7 @@ namespace KeyboardDriver
             {
                 // Unchecks only boxes whose id appears in SelectKeys, comparing each box against
                 // each selected key.
-                foreach (var key in SelectKeys)
+                foreach (var key in SelectKeys.ToArray())
                 {
                     TravelLabelParam label = item.DataContext as TravelLabelParam;
                     if (key == label.KeyId)
@@ -366,9 +372,9 @@ namespace KeyboardDriver
                 List<int> list = new List<int>();
                 for (int i = 0; i < SelectKeys.Count; i++)
                 {
-                    byte travel = (byte)(SingleTravel / 0.02);
-                    byte press = (byte)(RTPress / 0.01);
-                    byte release = (byte)(RTRelease / 0.01);
+                    byte travel = (byte)Math.Round(SingleTravel / 0.02);
+                    byte press = (byte)Math.Round(RTPress / 0.01);
+                    byte release = (byte)Math.Round(RTRelease / 0.01);
                     list.Add(travel | (press << 8) | (release << 16));
                 }
                 // Only the key ids are passed here, followed by the same save, redraw and clear

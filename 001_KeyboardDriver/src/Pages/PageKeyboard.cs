@@ -92,7 +92,7 @@ namespace KeyboardDriver.Pages
                 wpContent.Children.Add(rbtn);
             }
             //初始化功能块
-            WpContentBinding(0);
+            WpContentBinding(_funcIndex = 0);
             //初始化键值
             InitButtonInfo();
         }

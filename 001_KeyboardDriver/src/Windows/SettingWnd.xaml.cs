@@ -71,7 +71,13 @@ namespace KeyboardDriver.Windows
             if (Global.CurrentDevice == null) return;
             if (MessageBox.Show(LangLibrary.Language.GetText(LangKey.ComfirmReset), LangLibrary.Language.GetText(LangKey.FactoryReset), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
-                Global.CurrentDevice.ResetProfile(0);
+                if (Global.CurrentDevice.ResetProfile(0))
+                {
+                    // GetProfiles writes stored profiles that differ back to the keyboard, so they
+                    // are dropped before the reset keyboard's profiles are read in.
+                    Global.CurrentDevice.ObscProfiles.Clear();
+                    Global.CurrentDevice.GetProfiles();
+                }
             }
         }
     }

@@ -68,7 +68,7 @@ namespace BelteTor
     // turns into key codes. The keyboard has no DPI or light-optimal code of its own.
     public enum FunctionIds
     {
-        unused = (int)DCS.NONE, mouse_button = (int)DCS.MOUSE_BUTTON, mouse_wheel = (int)DCS.WHEEL, fixkey = (int)DCS.COMBINED, media = (int)DCS.CONSUMER,
+        unused = (int)DCS.NONE, mouse_button = (int)DCS.MOUSE_BUTTON, mouse_wheel = (int)DCS.WHEEL, fixkey = (int)DCS.COMBINED, media = (int)DCS.MUSIC,
         macro = (int)DCS.MARCO, dpi = (int)FunctionIndex.DpiStageN, Light_OptimalMode = (int)DCS.LTR
     }
 

@@ -783,6 +783,9 @@ namespace BelteTor
                 case DCS.RGB:
                     showData = (short)HID_FK_RGB;
                     break;
+                case DCS.LOCK_WIN:
+                    showData = (short)HID_FK_LOCK_WIN;
+                    break;
 
                 case DCS.WHEEL:
                     showData = (short)(data[0] == 0xFF ? HID_MOUSE_BT_ZVL : HID_MOUSE_BT_ZVR);
@@ -1219,6 +1222,7 @@ namespace BelteTor
                     && Param.FunctionId <= (byte)DCS.OTHER_OS)//如果是宏
                     {
                         retVal = SetKeyFunctionToMacro(usageId, Param.Data[0]);
+                        ReloadModeLayout();
                     }
                     else
                     {
@@ -1292,6 +1296,7 @@ namespace BelteTor
                     && Param.FunctionId <= (byte)DCS.OTHER_OS)//如果是宏
                 {
                     retVal = SetKeyFunctionToMacro(usageId, Param.Data[0]);
+                    ReloadModeLayout();
                 }
                 else
                 {
@@ -1657,11 +1662,11 @@ namespace BelteTor
                 {
                     if (item.FunctionId == HyKeyTravelFunctionIndex.MACRO)
                     {
-                        item.MacroId = MacroAdreesToIndex(item.MacroAddress, oldMacro);
+                        string macroName = oldMacro.Find(m => m.StartAddress == item.MacroAddress)?.Name;
                         //检查是否再次设置宏地址
                         foreach (var macro in _finalMacros)
                         {
-                            if (macro.MacroId == item.MacroId)
+                            if (macro.Name == macroName)
                             {
                                 if (macro.MacroLen == item.MacroLen && macro.StartAddress == item.MacroAddress)
                                 {

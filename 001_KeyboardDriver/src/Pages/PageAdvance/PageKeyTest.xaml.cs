@@ -53,7 +53,7 @@ namespace KeyboardDriver.Pages.PageAdvance
                         {
                             bd.KeyParam_Four = item.KeyText;
                         }
-                        else if ((_keyboard.HyKeyParams[i].KeyId & 0xffff) == item.KeyId)
+                        if ((_keyboard.HyKeyParams[i].KeyId & 0xffff) == item.KeyId)
                         {
                             bd.KeyText = item.KeyText;
                         }
@@ -75,7 +75,7 @@ namespace KeyboardDriver.Pages.PageAdvance
                         {
                             bd.KeyParam_Two = item.KeyText;
                         }
-                        else if ((_keyboard.HyKeyParams[i].KeyId & 0xffff) == item.KeyId)
+                        if ((_keyboard.HyKeyParams[i].KeyId & 0xffff) == item.KeyId)
                         {
                             bd.KeyText = item.KeyText;
                         }
@@ -94,7 +94,7 @@ namespace KeyboardDriver.Pages.PageAdvance
                         {
                             bd.KeyParam_One = item.KeyText;
                         }
-                        else if ((_keyboard.HyKeyParams[i].KeyId & 0xffff) == item.KeyId)
+                        if ((_keyboard.HyKeyParams[i].KeyId & 0xffff) == item.KeyId)
                         {
                             bd.KeyText = item.KeyText;
                         }

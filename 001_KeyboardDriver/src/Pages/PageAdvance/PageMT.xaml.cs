@@ -77,7 +77,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             RadioButton rb = sender as RadioButton;
             if (rb != null)
             {
-                _selKeyParam.KeyCode = short.Parse(rb.Tag.ToString());
+                _selKeyParam.KeyCode = (short)int.Parse(rb.Tag.ToString());
                 _selKeyParam.KeyText = rb.Content.ToString();
             }
             if (_radioButton != null)

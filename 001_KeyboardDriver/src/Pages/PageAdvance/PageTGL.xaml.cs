@@ -79,7 +79,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             RadioButton selectedRadioButton = sender as RadioButton;
             if (selectedRadioButton != null)
             {
-                _selKeyParam.KeyCode = short.Parse(selectedRadioButton.Tag.ToString());
+                _selKeyParam.KeyCode = (short)int.Parse(selectedRadioButton.Tag.ToString());
                 _selKeyParam.KeyText = selectedRadioButton.Content.ToString();
             }
 
