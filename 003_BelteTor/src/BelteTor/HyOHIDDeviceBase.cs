@@ -1227,20 +1227,6 @@ namespace BelteTor
             return index;
         }
 
-        public byte MacroAdreesToIndex(short address, List<HyFwMarco> macroList)
-        {
-            byte index = 0;
-            foreach (HyFwMarco macro in macroList)
-            {
-                if (address == macro.StartAddress)
-                {
-                    index = (byte)macro.MacroId;
-                    break;
-                }
-            }
-            return index;
-        }
-
         public string MacroAdreesToName(short address)
         {
             string name = "";
