@@ -4,22 +4,28 @@
  * keyboard, and offers one HID interface of an M90_RT (VID 0x2E3C, PID 0x5745) with 65-byte
  * reports on usage page 0xFFA0. As the keyboard it answers each report with the report itself:
  * a Set (command bit 0x80) keeps its records, a Get gets back the records that were kept under the
- * same command and record id, and ORDER_FACTORY forgets them all. Strings are narrow (UTF-8),
- * as Mono passes them for CharSet.Auto.
+ * same command and record id, and ORDER_FACTORY forgets them all. A read with no report waiting
+ * stays pending until CancelIo, and a report that arrives meanwhile completes that read instead.
+ * Errors are set in errno too, where Mono takes Marshal.GetLastWin32Error from. Strings are
+ * narrow (UTF-8), as Mono passes them for CharSet.Auto.
  */
+#include <errno.h>
 #include <string.h>
 #include <strings.h>
 #include <stdint.h>
 
 #define REPORT_SIZE 65
 #define KEYBOARD 100
+#define ERROR_ACCESS_DENIED 5
 #define ERROR_INVALID_HANDLE 6
+#define ERROR_OPERATION_ABORTED 995
+#define ERROR_IO_INCOMPLETE 996
 #define ERROR_NO_MORE_ITEMS 259
 #define ERROR_IO_PENDING 997
 
 static const char *path = "\\\\?\\hid#vid_2e3c&pid_5745&mi_01#7&1a2b3c4d&0&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}";
 static unsigned last_error;
-static int is_open;
+static int is_open, can_read, read_pending;
 static int next_event = 1000;
 
 /* Records kept per command: record size (0: the whole payload is one record) and id length. */
@@ -77,8 +83,11 @@ static void process(const unsigned char *report)
             if (!size && s->len > reply[2]) reply[2] = s->len;
         }
     }
-    has_reply = 1;
+    has_reply = !read_pending;
+    read_pending = 0;
 }
+
+static int fail(unsigned error) { last_error = error; errno = (int)error; return 0; }
 
 unsigned GetLastError(void) { return last_error; }
 
@@ -111,7 +120,8 @@ int CreateFile(const char *name, unsigned access, unsigned share, void *security
 {
     if (strcasecmp(name, path) != 0) { last_error = 2; return -1; }
     is_open = 1;
-    has_reply = 0;
+    can_read = (access & 0x80000000u) != 0;
+    has_reply = read_pending = 0;
     return KEYBOARD;
 }
 
@@ -132,7 +142,7 @@ int HidD_GetAttributes(int handle, unsigned char *attributes)
 }
 
 int HidD_GetPreparsedData(int handle, unsigned *data) { *data = 1; return handle == KEYBOARD && is_open; }
-int HidD_FreePreparsedData(unsigned *data) { return 1; }
+int HidD_FreePreparsedData(unsigned data) { return 1; }
 
 int HidP_GetCaps(unsigned data, uint16_t *caps)
 {
@@ -155,11 +165,12 @@ int HidD_GetSerialNumberString(int handle, char *buffer, unsigned length) { retu
 
 void *CreateEvent(void *security, int manual, int initial, const char *name) { return (void *)(intptr_t)next_event++; }
 int WaitForSingleObject(int handle, int milliseconds) { return 0x102; }
-int GetOverlappedResult(int handle, void *overlapped, unsigned *transferred, int wait) { return 0; }
+int GetOverlappedResult(int handle, void *overlapped, unsigned *transferred, int wait) { return fail(wait ? ERROR_OPERATION_ABORTED : ERROR_IO_INCOMPLETE); }
+int CancelIo(int handle) { read_pending = 0; return 1; }
 
 int WriteFile(int handle, const unsigned char *buffer, unsigned length, unsigned *written, void *overlapped)
 {
-    if (handle != KEYBOARD || !is_open) { last_error = ERROR_INVALID_HANDLE; return 0; }
+    if (handle != KEYBOARD || !is_open) return fail(ERROR_INVALID_HANDLE);
     if (length >= REPORT_SIZE) process(buffer);
     *written = length;
     return 1;
@@ -167,8 +178,9 @@ int WriteFile(int handle, const unsigned char *buffer, unsigned length, unsigned
 
 int ReadFile(int handle, unsigned char *buffer, unsigned length, unsigned *read, void *overlapped)
 {
-    if (handle != KEYBOARD || !is_open) { last_error = ERROR_INVALID_HANDLE; return 0; }
-    if (!has_reply) { last_error = ERROR_IO_PENDING; return 0; }
+    if (handle != KEYBOARD || !is_open) return fail(ERROR_INVALID_HANDLE);
+    if (!can_read) return fail(ERROR_ACCESS_DENIED);
+    if (!has_reply) { read_pending = 1; return fail(ERROR_IO_PENDING); }
     memcpy(buffer, reply, length < REPORT_SIZE ? length : REPORT_SIZE);
     *read = length;
     has_reply = 0;

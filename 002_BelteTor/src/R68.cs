@@ -37,7 +37,7 @@ namespace BelteTor
                     new KeyButtonInformation(0x0000002D,"F11", 10+45*11, Row1, WIDTH,HEIGHT, 1),
                     new KeyButtonInformation(0x0000002E,"F12", 10+45*12, Row1, WIDTH,HEIGHT, 1),
                     new KeyButtonInformation(0x0000002A,"Backspace", 10+45*13,Row1, WIDTH+20,HEIGHT, 1),
-                    new KeyButtonInformation(0x00000035,"~", 660,Row1, WIDTH,HEIGHT, 1),
+                    new KeyButtonInformation(0x0000004A,"Home", 660,Row1, WIDTH,HEIGHT, 1),
 
 
                     new KeyButtonInformation(0x0000002B,"Tab", 10,Row2, WIDTH+20,HEIGHT, 1),

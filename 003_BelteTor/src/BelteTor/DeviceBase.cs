@@ -1165,7 +1165,7 @@ namespace BelteTor
                     IFormatter formatter = new BinaryFormatter();
                     formatter.Binder = newBinder();
                     formatter.Serialize(stream, obj);
-                    return stream.GetBuffer();
+                    return stream.ToArray();
                 }
             }
             catch (Exception ex)

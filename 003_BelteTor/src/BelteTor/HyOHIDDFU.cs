@@ -49,7 +49,7 @@ namespace BelteTor
 
                             t = t.BaseType;
                         }
-                        if (t == typeof(DeviceBase))
+                        if (t == typeof(DeviceBase) && !type.IsAbstract && null != type.GetConstructor(Type.EmptyTypes))
                         {
                             var obj = Activator.CreateInstance(type) as DeviceBase;
                             if (obj.Vid == Vid && obj.Pid == Pid)

@@ -744,7 +744,7 @@ namespace BelteTor
                     ProfileLedParam deviceParam = this.Clone<ProfileLedParam>(ledParam);
                     ProfileLedParam targetParam = this.Clone<ProfileLedParam>(ledParam);
                     byte effect = 0;
-                    result = HidDevice.GetLedEffect(sel_profile, deviceParam.RegionId, ref effect, ref deviceParam.Brightness, ref deviceParam.Speed, ref deviceParam.HyLed.SleepTime, ref ledParam.HyLed.LedOn, ref ledParam.HyLed.SleepOn, ref ledParam.Flag, ref deviceParam.HyLed.BackColor, ref deviceParam.HyLed.Colors);
+                    result = HidDevice.GetLedEffect(sel_profile, deviceParam.RegionId, ref effect, ref deviceParam.Brightness, ref deviceParam.Speed, ref deviceParam.HyLed.SleepTime, ref deviceParam.HyLed.LedOn, ref deviceParam.HyLed.SleepOn, ref deviceParam.Flag, ref deviceParam.HyLed.BackColor, ref deviceParam.HyLed.Colors);
                     if (result)
                     {
                         if (targetParam.RegionId <= 1)
@@ -774,7 +774,7 @@ namespace BelteTor
                             HidDevice.GetSideLedEffect(sel_profile, deviceParam.RegionId, ref effect, ref deviceParam.Brightness);
                             if (!deviceParam.Compare(targetParam))
                             {
-                                effect = !IsStripLed ? HyOHIDLedEffectConvertToHyOHIDSideLedEffect(effect) : HyOHIDLedEffectConvertToHyOHIDSideLedEffectV2(effect);
+                                effect = !IsStripLed ? HyOHIDLedEffectConvertToHyOHIDSideLedEffect(targetParam.ActiveEffect) : HyOHIDLedEffectConvertToHyOHIDSideLedEffectV2(targetParam.ActiveEffect);
                                 result = HidDevice.SetSideLedEffect(sel_profile, targetParam.RegionId, effect);
                             }
                         }
@@ -1116,7 +1116,11 @@ namespace BelteTor
                         }
                         address += 14;
                     }
-                } while (!ok || !isEnd);
+                } while (ok && !isEnd);
+                if (!ok)
+                {
+                    macros = null;
+                }
             }
             return macros;
         }
@@ -1421,7 +1425,7 @@ namespace BelteTor
                 MacroLen = marcoLen;
                 MacroData = marcoData;
                 StartAddress = startAddress;
-                MacroData = new List<byte>();
+                MacroData = marcoData ?? new List<byte>();
             }
             public HyFwMarco()
             {

@@ -196,7 +196,7 @@ namespace BelteTor
             foreach (var item in listFnKeyButton)
             {
                 //创建
-                var temp = NewKeyParam(id, item.KeyId, item.FunctionId, item.Data, this, true);
+                var temp = NewKeyParam(id, item.KeyId, item.FunctionId, item.Data, this, !item.Compare(FnKeyButtonDefaultProfiles[id]), true);
                 string name;
                 if ((byte)DCS.PROFILE_SWITCH == item.FunctionId)//配置切换键
                 {
@@ -775,7 +775,7 @@ namespace BelteTor
                     }
                     break;
                 case DCS.CONSUMER:
-                    showData = (short)((data[1]) | ((data[1]) << 8) | 0x1100);
+                    showData = (short)((data[1]) | ((data[0]) << 8) | 0x1100);
                     break;
                 case DCS.MUSIC:
                     showData = (short)((data[1]) | ((data[0] | 0xC0) << 8));
@@ -932,12 +932,12 @@ namespace BelteTor
                 else if (code == (short)HID_MOUSE_BT_FORWARD)
                 {
                     functionId = (byte)DCS.MOUSE_BUTTON;
-                    data[0] = 0x05;
+                    data[0] = 0x04;
                 }
                 else if (code == (short)HID_MOUSE_BT_BACK)
                 {
                     functionId = (byte)DCS.MOUSE_BUTTON;
-                    data[0] = 0x04;
+                    data[0] = 0x05;
                 }
                 else if (code == (short)HID_MOUSE_BT_ZVR)
                 {
@@ -993,11 +993,11 @@ namespace BelteTor
                 else if (code == (short)HID_FK_RGB_SPEEDH)
                 {
                     functionId = (byte)DCS.RGB_SPEED;
+                    data[1] = 0x01;
                 }
                 else if (code == (short)HID_FK_RGB_SPEEDL)
                 {
                     functionId = (byte)DCS.RGB_SPEED;
-                    data[1] = 0x01;
                 }
                 else if (code == (short)HID_FK_RGB_COLOR)
                 {
@@ -1024,7 +1024,7 @@ namespace BelteTor
                 else if (code == (short)HID_FK_RGB_SIDE_COLOR)
                 {
                     functionId = (byte)DCS.RGB_LED;
-                    data[0] = 0x01;
+                    data[0] = 0x00;
                     data[1] = 0x01;
                 }
                 else if (code == (short)HID_FK_RGB_ALL_WRITE)
@@ -1826,7 +1826,7 @@ namespace BelteTor
                     foreach (var hyKeyParam in HyKeyParams)
                     {
                         int index = 0;
-                        foreach (var checkId in checkIds)
+                        foreach (var checkId in keyChecks)
                         {
                             if (checkId == hyKeyParam.KeyId)
                             {
@@ -1849,8 +1849,8 @@ namespace BelteTor
                                         HyTravelProfileParam.KeyTravelParams.Add(new KeyTravelParam(checkId, (byte)2, hyKeyParam.SingleTriggerTravel, hyKeyParam.SingleTriggerTravel));
                                     }
                                 }
-                                index++;
                             }
+                            index++;
                         }
                     }
                 }
@@ -1869,7 +1869,7 @@ namespace BelteTor
                     foreach (var hyKeyParam in HyKeyParams)
                     {
                         int index = 0;
-                        foreach (var checkId in checkIds)
+                        foreach (var checkId in keyChecks)
                         {
                             if (checkId == hyKeyParam.KeyId)
                             {
@@ -1892,8 +1892,8 @@ namespace BelteTor
                                         HyTravelProfileParam.KeyTravelParams.Add(new KeyTravelParam(checkId, (byte)2, hyKeyParam.SingleTriggerTravel, hyKeyParam.SingleTriggerTravel));
                                     }
                                 }
-                                index++;
                             }
+                            index++;
                         }
                     }
                 }

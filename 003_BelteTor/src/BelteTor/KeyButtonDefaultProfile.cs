@@ -23,7 +23,7 @@ namespace BelteTor
             {
                 KeyId = KeyId,
                 FunctionIndex = FunctionIndex,
-                Data = Data
+                Data = (byte[])Data?.Clone()
             };
         }
     }

@@ -263,7 +263,7 @@ namespace BelteTor
         public static LangKey GetShortcutLanguageId(byte functionId, byte[] data)
         {
             LangKey result = (LangKey)(-1);
-            if (data[2] != 0)
+            if (data[0] != 0 && data[2] != 0)
             {
                 return result;
             }
@@ -840,11 +840,11 @@ namespace BelteTor
                         }
                         else if (x < 0x00 && y == 0x00)
                         {
-                            Name = Language.GetText(LangKey.STR_MOUSE_MOVE_RIGHT);
+                            Name = Language.GetText(LangKey.STR_MOUSE_MOVE_LEFT);
                         }
                         else if (x > 0x00 && y == 0x00)
                         {
-                            Name = Language.GetText(LangKey.STR_MOUSE_MOVE_LEFT);
+                            Name = Language.GetText(LangKey.STR_MOUSE_MOVE_RIGHT);
                         }
                     }
                     else if (functionId == 0x39)
@@ -980,7 +980,7 @@ namespace BelteTor
                         }
                         else if (0x183 == x)
                         {
-                            Context = Language.GetText(LangKey.MEDIA_LOOP_PLAY);
+                            Name = Language.GetText(LangKey.MEDIA_LOOP_PLAY);
                         }
                         else
                         {

@@ -140,7 +140,7 @@ namespace BelteTor
                     break;
                 //光标上下左右
                 case FunctionIndex.Cursor:
-                    Description = Language.GetText(LangKey.Down);
+                    Description = Language.GetText(LangKey.Cursor);
                     int x = DataConvert.ByteToShort(keyParam.Data[0], keyParam.Data[1]);
                     int y = DataConvert.ByteToShort(keyParam.Data[2], keyParam.Data[3]);
                     if (x == 0 && y < 0)
@@ -665,7 +665,7 @@ namespace BelteTor
                         if (keyParam.Data[1] == 0x00)
                             Context = LangLibrary.Language.GetText(LangKey.LightDirBackward);//灯光后退
                         else if (0x01 == keyParam.Data[1])
-                            Context = LangLibrary.Language.GetText(LangKey.LightDirBackward);
+                            Context = LangLibrary.Language.GetText(LangKey.LightDirForward);
                     }
                     break;
                 //灯光模式

@@ -140,7 +140,7 @@ namespace BelteTor
                     selectedFunctionItem = 1;
                 }
             }
-            else if (data[0] != 0x00 || data[1] == 0x00)
+            else if (data[0] != 0x00 || data[1] != 0x00)
             {
                 selectedFunctionItem = 1;
             }

@@ -109,7 +109,7 @@ namespace BelteTor
             {
                 if (value != _isEnabled)
                 {
-                    _isEnabled = value;
+                    SetValue(ref _isEnabled, value);
                 }
             }
         }

@@ -97,9 +97,10 @@ namespace BelteTor
             Color.FromRgb(80,160,0),Color.FromRgb(160,80,0),Color.FromRgb(80,0,160),Color.FromRgb(160,0,80),Color.FromRgb(0,160,80),
             Color.FromRgb(0,80,160)};
 
+        private static readonly Random random = new Random();
+
         public static Color GetRandColor()
         {
-            Random random = new Random();
             int randIndex = random.Next(0, 10000) % RAND_COLOR_ARRAY.Length;
             return Color.FromRgb(RAND_COLOR_ARRAY[randIndex].R, RAND_COLOR_ARRAY[randIndex].G, RAND_COLOR_ARRAY[randIndex].B);
         }
@@ -110,7 +111,6 @@ namespace BelteTor
             {
                 return Color.FromRgb(255, 255, 255);
             }
-            Random random = new Random();
             int randIndex = random.Next(0, 10000) % colors.Length;
             return colors[randIndex];
         }
@@ -118,7 +118,6 @@ namespace BelteTor
         public static List<byte> GetRandColorData()
         {
             List<byte> result = new List<byte>();
-            Random random = new Random();
             int randIndex = random.Next(0, 10000) % RAND_COLOR_ARRAY.Length;
             result.Add(RAND_COLOR_ARRAY[randIndex].R);
             result.Add(RAND_COLOR_ARRAY[randIndex].G);

@@ -86,7 +86,7 @@ public class MacroInfo : ICloneable
             KeyInfors.Add(key);
 
             delay.Type = MacroEventType.DelayEvent;
-            delay.Delay = (infoData[i * 5 + 3]) | (infoData[i * 5 + 4]);
+            delay.Delay = (infoData[i * 5 + 3] << 8) | (infoData[i * 5 + 4]);
             delay.GetInforString();
             KeyInfors.Add(delay);
         }

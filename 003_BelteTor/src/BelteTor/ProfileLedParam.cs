@@ -61,6 +61,7 @@ namespace BelteTor
             Brightness = param.Brightness;
             AvsMode = param.AvsMode;
             IsAvsBgSynced = param.IsAvsBgSynced;
+            ControlCode = param.ControlCode;
             SleepTime = param.SleepTime;
             SleepOn = param.SleepOn;
             LedOn = param.LedOn;

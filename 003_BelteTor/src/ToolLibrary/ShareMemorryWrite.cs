@@ -19,9 +19,12 @@ namespace ToolLibrary
                 if (newBuf.Length < _mapLength)
                 {
                     CopyByte2Memory(newBuf, _address);
+                    _semaphoreRead.Release();
                 }
-
-                _semaphoreRead.Release();
+                else
+                {
+                    _semaphoreWrite.Release();
+                }
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -43,9 +46,12 @@ namespace ToolLibrary
                 if (newBuf.Length < _mapLength)
                 {
                     CopyByte2Memory(newBuf, _address);
+                    _semaphoreRead.Release();
                 }
-
-                _semaphoreRead.Release();
+                else
+                {
+                    _semaphoreWrite.Release();
+                }
             }
             catch (WaitHandleCannotBeOpenedException)
             {

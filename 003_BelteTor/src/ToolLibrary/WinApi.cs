@@ -23,18 +23,22 @@ namespace ToolLibrary
         [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         public static extern int PostMessage(int hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
+        /// <summary>
+        /// WM_COPYDATA cannot be posted, so the copy is sent; the block is freed once it is handled.
+        /// </summary>
         public static int PostMessage(int hWnd, IntPtr wParam, ref COPYDATASTRUCT cds)
         {
-            IntPtr copyData = Marshal.AllocHGlobal(Marshal.SizeOf(cds));
-            Marshal.StructureToPtr(cds, copyData, true);
-            return PostMessage(hWnd, WM_COPYDATA, wParam, copyData);
+            return SendMessage(hWnd, wParam, ref cds);
         }
 
         public static int SendMessage(int hWnd, IntPtr wParam, ref COPYDATASTRUCT cds)
         {
             IntPtr copyData = Marshal.AllocHGlobal(Marshal.SizeOf(cds));
-            Marshal.StructureToPtr(cds, copyData, true);
-            return SendMessage(hWnd, WM_COPYDATA, wParam, copyData);
+            Marshal.StructureToPtr(cds, copyData, false);
+            int result = SendMessage(hWnd, WM_COPYDATA, wParam, copyData);
+            Marshal.DestroyStructure(copyData, typeof(COPYDATASTRUCT));
+            Marshal.FreeHGlobal(copyData);
+            return result;
         }
 
         [DllImport("User32.dll",EntryPoint = "FindWindow")]

@@ -26,11 +26,12 @@ namespace KeyboardDriver
             try
             {
                 // FileMode.Create makes a new file or empties an existing one before writing.
-                FileStream fs = new FileStream(fileName, FileMode.Create);
-                // FromTypes returns one serializer per type passed, so the single entry is taken.
-                XmlSerializer xmlser = XmlSerializer.FromTypes(new[] { typeof(T) })[0];
-                xmlser.Serialize(fs, obj);
-                fs.Close();
+                using (FileStream fs = new FileStream(fileName, FileMode.Create))
+                {
+                    // FromTypes returns one serializer per type passed, so the single entry is taken.
+                    XmlSerializer xmlser = XmlSerializer.FromTypes(new[] { typeof(T) })[0];
+                    xmlser.Serialize(fs, obj);
+                }
                 return true;
             }
             catch (Exception ex)

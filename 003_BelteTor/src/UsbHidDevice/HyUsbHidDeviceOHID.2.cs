@@ -406,7 +406,7 @@ namespace UsbHidDevice
                 }
                 if (_waitTime > 0)
                 {
-                    Thread.Sleep(10);// wait 10ms
+                    Thread.Sleep(_waitTime);
                 }
 
                 #region 读取
@@ -438,7 +438,10 @@ namespace UsbHidDevice
                 byte[] data = new byte[REPORT_SIZE];
 
                 Result = (Win32API.UsbHidCtrl.ReadFileAsync(_hyDevice.Handle, data, REPORT_SIZE, ref length) == UsbHidCtrl.ReadWriteResult.OK);
-                Buffer.BlockCopy(data, 0, Report, 0, (int)REPORT_SIZE);
+                if (Result)
+                {
+                    Buffer.BlockCopy(data, 0, Report, 0, (int)REPORT_SIZE);
+                }
             }
         }
     }

@@ -325,17 +325,15 @@ namespace UsbHidDevice
                 j = j + 5;
             }
 
+            _package.Len = (byte)(keys.Length * 5);
             _package.CheckSum = GetCheckSum(_package);
             byte[] report = _package.ComboReportData();
             bool result = CmdProcess(ref report, REPORT_SIZE);
             if (result)
             {
-                j = 5;
                 for (int i = 0; i < keys.Length; i++)
                 {
-                    modeData[i] = _package.Data[j + 5 * i + 4];
-                    modeData[i + 1] = _package.Data[j + 5 * i + 5];
-                    j = j + 5;
+                    modeData[i] = (short)(report[8 + 5 * i] | (report[9 + 5 * i] << 8));
                 }
             }
 
@@ -643,9 +641,9 @@ namespace UsbHidDevice
             _package.Data = new byte[key1.Length * 6];
             for (int i = 0; i < key1.Length; i++)
             {
-                Array.Copy(key1, i, _package.Data, (i * 6), 2);
-                Array.Copy(key2, i, _package.Data, (i * 6) + 2, 2);
-                Array.Copy(delay, i, _package.Data, (i * 6) + 4, 2);
+                Buffer.BlockCopy(key1, i * 2, _package.Data, (i * 6), 2);
+                Buffer.BlockCopy(key2, i * 2, _package.Data, (i * 6) + 2, 2);
+                Buffer.BlockCopy(delay, i * 2, _package.Data, (i * 6) + 4, 2);
             }
             _package.Len = (byte)_package.Data.Length;
             _package.CheckSum = GetCheckSum(_package);
@@ -1189,7 +1187,6 @@ namespace UsbHidDevice
                     color[i].R = report[(i * 5 + j) + 2];
                     color[i].G = report[(i * 5 + j) + 3];
                     color[i].B = report[(i * 5 + j) + 4];
-                    j = j + 5;
                 }
             }
             return result;
@@ -1238,7 +1235,7 @@ namespace UsbHidDevice
             bool bReturn = QueueOrder(OrderIndex.ORDER_QS_LOCKWIN, out result);
             if (bReturn)
             {
-                status = result[5];
+                status = result[6];
             }
             return bReturn;
         }
@@ -1725,7 +1722,10 @@ namespace UsbHidDevice
                     }
                 }
                 byte[] _travel;
-                GetTdksFunction(_keys, out _travel);
+                if (!GetTdksFunction(_keys, out _travel))
+                {
+                    break;
+                }
 
                 for (int i = 0; i < _travel.Length; i++)
                 {

@@ -231,7 +231,8 @@ namespace UsbHidDevice
                             }
                             if (thisDev == null)
                             {
-                                Win32API.UsbHidCtrl.HidD_FreePreparsedData(ref preparsedata);
+                                Win32API.UsbHidCtrl.HidD_FreePreparsedData(preparsedata);
+                                Win32API.UsbHidCtrl.CloseHandle(h);
                                 continue;
                             }
                             thisDev.Vid = attribute.VendorID;
@@ -272,7 +273,7 @@ namespace UsbHidDevice
                             }
                             Marshal.FreeHGlobal(BufferSetreport);
 
-                            Win32API.UsbHidCtrl.HidD_FreePreparsedData(ref preparsedata);
+                            Win32API.UsbHidCtrl.HidD_FreePreparsedData(preparsedata);
 
 
                             UsbHidDeviceBase findDevice = findDevices.Where(device => device.ParentPath.CompareTo(thisDev.ParentPath) == 0).FirstOrDefault();
@@ -642,12 +643,13 @@ namespace UsbHidDevice
                                         hySSetting.SerialNumber = Marshal.PtrToStringAuto(BufferSetreport);
                                     }
                                     Marshal.FreeHGlobal(BufferSetreport);
+                                    Win32API.UsbHidCtrl.HidD_FreePreparsedData(preparsedata);
                                     list.Add(hySSetting);
                                     needclose = false;
                                 }
                                 else
                                 {
-                                    Win32API.UsbHidCtrl.HidD_FreePreparsedData(ref preparsedata);
+                                    Win32API.UsbHidCtrl.HidD_FreePreparsedData(preparsedata);
                                 }
                             }
                        }

@@ -77,6 +77,10 @@ namespace Win32API
 		/// finishing at once; both async helpers branch on it.
 		/// </summary>
 		public const Int32  ERROR_IO_PENDING = 997;
+		/// <summary>
+		/// GetOverlappedResult without a wait fails with this while the operation is still pending.
+		/// </summary>
+		public const Int32  ERROR_IO_INCOMPLETE = 996;
 
 		/// <summary>
 		/// Outcome returned by ReadFileAsync; Timeout means the read was still pending after its
@@ -110,6 +114,7 @@ namespace Win32API
 		[DllImport("Kernel32.dll", SetLastError = true)] public static extern Boolean GetOverlappedResult(Int32 hFile, ref System.Threading.NativeOverlapped lpOverlapped, ref UInt32 lpNumberOfBytesTransferred, Boolean bWait);
 
 		[DllImport("kernel32.dll", SetLastError = true)] public static extern Int32 WaitForSingleObject(Int32 hHandle, Int32 dwMilliseconds);
+		[DllImport("kernel32.dll", SetLastError = true)] public static extern Boolean CancelIo(Int32 hFile);
 		/// <summary>
 		/// The Int32 arguments stand for Win32 BOOL values, which is why callers pass
 		/// Convert.ToInt32(false).
@@ -143,7 +148,7 @@ namespace Win32API
 		/// HidD_FreePreparsedData once the caps have been read.
 		/// </summary>
 		[DllImport("hid.dll", SetLastError = true)] public static extern Boolean HidD_GetPreparsedData(Int32 hObject, ref UInt32 pPHIDP_PREPARSED_DATA);
-		[DllImport("hid.dll")] public static extern Boolean HidD_FreePreparsedData(ref UInt32 PreparsedData);
+		[DllImport("hid.dll")] public static extern Boolean HidD_FreePreparsedData(UInt32 PreparsedData);
 		/// <summary>
 		/// The feature and report calls take ref byte, so callers pass the first element of their
 		/// array; by HID convention that byte is the report ID.
@@ -259,9 +264,9 @@ namespace Win32API
 		/// <summary>
 		/// Builds a device-interface filter for the given class GUID in unmanaged memory and
 		/// registers the window handle with it; flags 0 tells Windows that the recipient is a
-		/// window handle.
+		/// window handle. Returns the notification handle that UnregisterDevNotification takes.
 		/// </summary>
-		public static void RegisterDevNotification(IntPtr handle, Guid guid)
+		public static IntPtr RegisterDevNotification(IntPtr handle, Guid guid)
 		{
 			UsbHidCtrl.DEV_BROADCAST_HANDLE data = new UsbHidCtrl.DEV_BROADCAST_HANDLE();
 			data.dbcc_devicetype = UsbHidCtrl.DBT_DEVTYP_DEVICEINTERFACE;
@@ -273,7 +278,9 @@ namespace Win32API
 			IntPtr devBroadcastDeviceInterfaceBuffer = Marshal.AllocHGlobal( data.dbcc_size);
 			Marshal.StructureToPtr(data, devBroadcastDeviceInterfaceBuffer, true);
         
-			UsbHidCtrl.RegisterDeviceNotification(handle, devBroadcastDeviceInterfaceBuffer, 0);
+			IntPtr notification = UsbHidCtrl.RegisterDeviceNotification(handle, devBroadcastDeviceInterfaceBuffer, 0);
+			Marshal.FreeHGlobal(devBroadcastDeviceInterfaceBuffer);
+			return notification;
 		}
 
 		/// <summary>
@@ -294,15 +301,15 @@ namespace Win32API
 		}
 
 		/// <summary>
-		/// Tries a write-only open first and falls back to read/write if that fails; both attempts
-		/// share read and write so other processes can keep the device open. Returns -1 when both
-		/// attempts fail.
+		/// Tries a read/write open first and falls back to write-only if that fails; both attempts
+		/// share read and write so other processes can keep the device open, and both are
+		/// overlapped, as ReadFileAsync and WriteFileAsync need. Returns -1 when both attempts fail.
 		/// </summary>
 		public static Int32 Open(String lpFileName)
 		{
-			int handleOrg = CreateFile(lpFileName, UsbHidCtrl.GENERIC_WRITE, UsbHidCtrl.FILE_SHARE_READ | UsbHidCtrl.FILE_SHARE_WRITE, 0, UsbHidCtrl.OPEN_EXISTING, 0, 0);
+			int handleOrg = CreateFile(lpFileName, UsbHidCtrl.GENERIC_READ | UsbHidCtrl.GENERIC_WRITE, UsbHidCtrl.FILE_SHARE_READ | UsbHidCtrl.FILE_SHARE_WRITE, 0, UsbHidCtrl.OPEN_EXISTING, UsbHidCtrl.FILE_FLAG_OVERLAPPED, 0);
 			if (handleOrg == -1) {
-				handleOrg = CreateFile(lpFileName, UsbHidCtrl.GENERIC_READ | UsbHidCtrl.GENERIC_WRITE, UsbHidCtrl.FILE_SHARE_READ | UsbHidCtrl.FILE_SHARE_WRITE, 0, UsbHidCtrl.OPEN_EXISTING, 0, 0);
+				handleOrg = CreateFile(lpFileName, UsbHidCtrl.GENERIC_WRITE, UsbHidCtrl.FILE_SHARE_READ | UsbHidCtrl.FILE_SHARE_WRITE, 0, UsbHidCtrl.OPEN_EXISTING, UsbHidCtrl.FILE_FLAG_OVERLAPPED, 0);
 			}
 			
 			return handleOrg;
@@ -411,7 +418,7 @@ namespace Win32API
 	
 			// A pending write is not a failure: GetOverlappedResult with bWait true blocks until
 			// the write ends, fills in the byte count, and decides the result.
-			if (!retDeviceInfoList && GetLastError() == ERROR_IO_PENDING) {
+			if (!retDeviceInfoList && Marshal.GetLastWin32Error() == ERROR_IO_PENDING) {
 				if (GetOverlappedResult(hFile, ref stOverlapped, ref lpNumberOfBytesWrite, true))
 				{
 					retDeviceInfoList = true;
@@ -424,9 +431,12 @@ namespace Win32API
 
 		/// <summary>
 		/// Returns OK if the read completes at once or within about 200 ms, Timeout if it is still
-		/// pending after that, and Error for any other failure.
+		/// pending after that, and Error for any other failure. A read still pending is cancelled
+		/// and waited for, and the buffer stays pinned until then, so nothing is written into it
+		/// after the call returns.
 		/// </summary>
 		static public UsbHidCtrl.ReadWriteResult ReadFileAsync(Int32 hFile, Byte[] lpBuffer, UInt32 nNumberOfBytesToRead, ref UInt32 lpNumberOfBytesRead) {
+			GCHandle pinnedBuffer = GCHandle.Alloc(lpBuffer, GCHandleType.Pinned);
 			NativeOverlapped stOverlapped = new NativeOverlapped();
 			stOverlapped.OffsetLow = 0;
 			stOverlapped.OffsetHigh = 0;
@@ -438,18 +448,22 @@ namespace Win32API
 				retDeviceInfoList = ReadWriteResult.OK;
 				CloseHandle((Int32)stOverlapped.EventHandle);
 			}
-			else if (GetLastError() == ERROR_IO_PENDING) {
+			else if (Marshal.GetLastWin32Error() == ERROR_IO_PENDING) {
 				// The wait result is not checked; the non-blocking GetOverlappedResult call below
 				// decides the outcome. For example, if no report arrives within 200 ms, that call
-				// returns false and the result is Timeout.
+				// fails with ERROR_IO_INCOMPLETE and the result is Timeout.
 				WaitForSingleObject((Int32)stOverlapped.EventHandle, 200);
 
 				if (GetOverlappedResult(
 					hFile, ref stOverlapped, ref lpNumberOfBytesRead, false) ) {
 					retDeviceInfoList = ReadWriteResult.OK;
 				}
+				else if (Marshal.GetLastWin32Error() == ERROR_IO_INCOMPLETE) {
+					CancelIo(hFile);
+					retDeviceInfoList = GetOverlappedResult(hFile, ref stOverlapped, ref lpNumberOfBytesRead, true) ? ReadWriteResult.OK : ReadWriteResult.Timeout;
+				}
                 else {
-					retDeviceInfoList = ReadWriteResult.Timeout;
+					retDeviceInfoList = ReadWriteResult.Error;
 				}
 
 				CloseHandle((Int32)stOverlapped.EventHandle);
@@ -460,6 +474,7 @@ namespace Win32API
 				retDeviceInfoList = ReadWriteResult.Error;
 				CloseHandle((Int32)stOverlapped.EventHandle);
 			}
+			pinnedBuffer.Free();
 			return retDeviceInfoList;
 		}
 

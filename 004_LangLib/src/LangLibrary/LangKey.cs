@@ -372,7 +372,7 @@ namespace LangLibrary
         KB_DISABLE_KEY, KB_EDIT, KB_LOCK_WIN_KEY, KB_ONACE_KEY_SCAN, KB_SHORTCUT_WINDOW_MODE, KB_SLEEP,
         KB_SYSTEM_OPTIONS, KB_TURN_OFF_MONITOR, KB_UNKNOWN, KB_VIRTUAL_DESKTOP, KB_WINDOW_MODE, KVMFuncs,
         KVMPressDial, KVMRotation, Left, LeftKey, LightBackOff, LightBackOn,
-        LightDirBackward, LightOnoff, LightingModeBreath, LightingModeBrightness, LightingModeColor, LightingModeColorChange,
+        LightDirBackward, LightDirForward, LightOnoff, LightingModeBreath, LightingModeBrightness, LightingModeColor, LightingModeColorChange,
         LightingModeColorLock, LightingModeEffect, LightingModeStatic, LoopDown, LoopUp, MACRO_DELAY,
         MACRO_DOWN, MACRO_PRESS, MACRO_UP, MCrecord, MEDIA_LIGHT_DOWN, MEDIA_LIGHT_UP,
         MEDIA_LOOP_PLAY, MEDIA_MICROPHONE_DOWN, MEDIA_MICROPHONE_MUTE, MEDIA_MICROPHONE_UP, MEDIA_MUTE, MEDIA_NEXT,
