@@ -58,12 +58,21 @@ namespace KeyboardDriver.Tests
             HyUsbHidDeviceOHID device = OpenKeyboard();
             short code = 0;
 
+            // A read that times out is cancelled, so the next command's reply is not lost to it.
+            byte[] buffer = new byte[HyUsbHidDeviceOHID.REPORT_SIZE];
+            uint length = 0;
+            Assert.Equal(UsbHidCtrl.ReadWriteResult.Timeout, UsbHidCtrl.ReadFileAsync(device.Handle, buffer, HyUsbHidDeviceOHID.REPORT_SIZE, ref length));
             Assert.True(device.SetKeyAssign(0, 0x2C, 0, 0x0005));
             Assert.True(device.SetKeyAssign(0, 0x2D, 1, 0x00E0));
             Assert.True(device.GetKeyAssign(0, 0, 0x2C, ref code));
             Assert.Equal(0x0005, code);
             Assert.True(device.GetKeyAssign(0, 1, 0x2D, ref code));
             Assert.Equal(0x00E0, code);
+
+            short[] layout = new short[2];
+            Assert.True(device.SetLayout(new byte[] { 0x04, 0x05 }, 2, new short[] { 0x0102, 0x0304 }));
+            Assert.True(device.GetLayout(new byte[] { 0x05, 0x04 }, 2, ref layout));
+            Assert.Equal(new short[] { 0x0304, 0x0102 }, layout);
 
             Assert.True(device.SetProfileReset(0));
             Assert.True(device.GetKeyAssign(0, 0, 0x2C, ref code));
@@ -117,6 +126,7 @@ namespace KeyboardDriver.Tests
             Assert.True(device.SetMtFunction((short)0x2D, new byte[] { 4, 0, 5, 0, 20, 0 }));
             Assert.True(device.SetMtFunction((short)0x2E, new byte[] { 6, 0, 7, 0, 30, 0 }));
             Assert.True(device.SetTglFunction((short)0x2F, new byte[] { 8, 0, 200, 0 }));
+            Assert.True(device.SetTglFunction(new short[] { 0x30 }, new short[] { 9 }, new short[] { 300 }));
 
             byte[] read;
             Assert.True(device.GetTdksFunction((short)0x2C, out read));
@@ -127,6 +137,8 @@ namespace KeyboardDriver.Tests
             Assert.Equal(new byte[] { 4, 0, 5, 0, 20, 0 }, read);
             Assert.True(device.GetTglFunction((short)0x2F, out read));
             Assert.Equal(new byte[] { 8, 0, 200, 0 }, read);
+            Assert.True(device.GetTglFunction((short)0x30, out read));
+            Assert.Equal(new byte[] { 9, 0, 0x2C, 1 }, read);
         }
 
         [Fact]
@@ -148,6 +160,11 @@ namespace KeyboardDriver.Tests
             BelteTor.HyKeyParam edited = (BelteTor.HyKeyParam)key.Clone();
             edited.DKS_Key1 = 9;
             Assert.Equal(4, key.DKS_Key1);
+
+            // A keyboard that does not answer gives no keys rather than empty records.
+            device.CloseDeviceHandle();
+            device.GetDKSKeysParam(new List<byte> { 0x2C }, keys);
+            Assert.Empty(keys);
         }
 
         [Fact]
@@ -173,6 +190,11 @@ namespace KeyboardDriver.Tests
                 Assert.True(device.GetProfileId(ref profile));
                 Assert.Equal(id, profile);
             }
+
+            // The status byte follows the echoed order id.
+            byte winLock = 0xFF;
+            Assert.True(device.GetWinLockStatus(ref winLock));
+            Assert.Equal(0, winLock);
         }
     }
 }
