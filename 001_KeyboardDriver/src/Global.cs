@@ -258,33 +258,37 @@ namespace KeyboardDriver
             var th = new Thread(new ThreadStart(() =>
             {
                 // Each pass first removes duplicates from the queue, keeping first occurrences in
-                // their order. It then handles one event synchronously on the UI thread. Example:
-                // [arrive A, arrive A, remove B] becomes [arrive A, remove B]; A is handled now
-                // and B on the next pass.
+                // their order, under the lock that the Wait methods queue with. It then handles one
+                // event synchronously on the UI thread. Example: [arrive A, arrive A, remove B]
+                // becomes [arrive A, remove B]; A is handled now and B on the next pass.
                 while (queueDevChangedParam.Count > 0)
                 {
-                    List<DeviceChangeParam> tmpDeviceChangedArray = new List<DeviceChangeParam>();
-                    foreach (var param in queueDevChangedParam)
+                    DeviceChangeParam tempNv;
+                    lock (s_lock)
                     {
-                        bool flag = false;
-                        foreach (var tmpParam in tmpDeviceChangedArray)
+                        List<DeviceChangeParam> tmpDeviceChangedArray = new List<DeviceChangeParam>();
+                        foreach (var param in queueDevChangedParam)
                         {
-                            if (param.Compare(tmpParam))
+                            bool flag = false;
+                            foreach (var tmpParam in tmpDeviceChangedArray)
                             {
-                                flag = true;
-                                break;
+                                if (param.Compare(tmpParam))
+                                {
+                                    flag = true;
+                                    break;
+                                }
+                            }
+                            if (!flag)
+                            {
+                                tmpDeviceChangedArray.Add(param);
                             }
                         }
-                        if (!flag)
-                        {
-                            tmpDeviceChangedArray.Add(param);
-                        }
+
+                        // The queue is replaced by a new one built from the distinct events.
+                        queueDevChangedParam = new Queue<DeviceChangeParam>(tmpDeviceChangedArray);
+
+                        tempNv = queueDevChangedParam.Dequeue();
                     }
-
-                    // The queue is replaced by a new one built from the distinct events.
-                    queueDevChangedParam = new Queue<DeviceChangeParam>(tmpDeviceChangedArray);
-
-                    var tempNv = queueDevChangedParam.Dequeue();
 
                     MainWndHadle.Dispatcher.Invoke(new Action(delegate
                     {
@@ -298,6 +302,8 @@ namespace KeyboardDriver
                 {
                     MainWndHadle.SetCurrentDevice();
                 }));
+                // Only now may the next report start a new drain thread.
+                s_deviceChanging = false;
             }))
             {
                 IsBackground = true,
@@ -305,8 +311,6 @@ namespace KeyboardDriver
 
             th.SetApartmentState(ApartmentState.STA);
             th.Start();
-
-            s_deviceChanging = false;
 
         }
 
@@ -358,7 +362,7 @@ namespace KeyboardDriver
 
                 // A device seen before with the same serial number has its history entry replaced
                 // by the new object.
-                var lastDevice = s_historyDevices.FirstOrDefault(d => d.SerialNumber.CompareTo(newDevice.SerialNumber) == 0);
+                var lastDevice = s_historyDevices.FirstOrDefault(d => d.SerialNumber?.CompareTo(newDevice.SerialNumber) == 0);
                 if (lastDevice != null)
                 {
                     s_historyDevices.Remove(lastDevice);
@@ -371,7 +375,7 @@ namespace KeyboardDriver
                 if (isSuccess)
                     isSuccess = newDevice.GetProfiles();
 
-                if (isSuccess)
+                if (isSuccess && lastDevice == null)
                 {
                     s_historyDevices.Add(newDevice);
                 }

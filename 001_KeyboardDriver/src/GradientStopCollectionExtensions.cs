@@ -11,7 +11,7 @@ namespace KeyboardDriver
     {
         public static Color GetRelativeColor(this GradientStopCollection gsc, double offset)
         {
-            var fnd = gsc.SingleOrDefault(f => f.Offset == offset);
+            var fnd = gsc.FirstOrDefault(f => f.Offset == offset);
 
             if (fnd != null)
             {
@@ -226,7 +226,7 @@ namespace KeyboardDriver
                 return;
             }
 
-            e.Handled = !System.Text.RegularExpressions.Regex.IsMatch(text, _regexArray[(int)_regId]);
+            e.Handled = !System.Text.RegularExpressions.Regex.IsMatch(text, _regexArray[Math.Min((int)_regId, _regexArray.Length - 1)]);
         }
         private void TbInput_GotFocus(object sender, System.Windows.RoutedEventArgs e)
         {
@@ -255,7 +255,8 @@ namespace KeyboardDriver
 
         public void SetRegex(RegexIndex id, string regex)
         {
-            _regexArray[(int)id] = regex;
+            // Custom (255) keeps its pattern in the last slot.
+            _regexArray[Math.Min((int)id, _regexArray.Length - 1)] = regex;
         }
     }
     public class KeyRadioButton : RadioButton

@@ -70,7 +70,7 @@ namespace KeyboardDriver
             { (short)System.Windows.Forms.Keys.Add, "Num +" },
 
             { (short)System.Windows.Forms.Keys.CapsLock, "Caps Lock" },{ (short)System.Windows.Forms.Keys.A, "A" },{ (short)System.Windows.Forms.Keys.S, "S" },{ (short)System.Windows.Forms.Keys.D, "D" },
-            { (short)System.Windows.Forms.Keys.F, "F" },{ (short)System.Windows.Forms.Keys.G, "G" },{ (short)System.Windows.Forms.Keys.H, "H" },{ (short)System.Windows.Forms.Keys.J, "J" },{ (short)System.Windows.Forms.Keys.K, "k" },{ (short)System.Windows.Forms.Keys.L, "L" },
+            { (short)System.Windows.Forms.Keys.F, "F" },{ (short)System.Windows.Forms.Keys.G, "G" },{ (short)System.Windows.Forms.Keys.H, "H" },{ (short)System.Windows.Forms.Keys.J, "J" },{ (short)System.Windows.Forms.Keys.K, "K" },{ (short)System.Windows.Forms.Keys.L, "L" },
             { (short)System.Windows.Forms.Keys.OemSemicolon, ";" },{ (short)System.Windows.Forms.Keys.OemQuotes, "'" },{ (short)System.Windows.Forms.Keys.Enter, "Enter" },
             { (short)System.Windows.Forms.Keys.NumPad4, "Num 4" },{ (short)System.Windows.Forms.Keys.NumPad5, "Num 5" },{ (short)System.Windows.Forms.Keys.NumPad6, "Num 6" },
 
@@ -115,7 +115,7 @@ namespace KeyboardDriver
         /// </summary>
         public static Dictionary<short, string> SpecialFuncDict = new Dictionary<short, string>()
         {
-            {47,"` ~" },{49,"§ °" },{50,"# ~" },{53,"´ `"},{100,"\\\\ |" },{133,"." },{135,"ろ"},{137,"¥"},{136,"かな"},{138,"変換"},{139,"無変換"}
+            {47,"` ~" },{49,"§ °" },{50,"# ~" },{53,"´ `"},{100,"\\ |" },{133,"." },{135,"ろ"},{137,"¥"},{136,"かな"},{138,"変換"},{139,"無変換"}
         };
         /// <summary>
         /// 滑鼠模式

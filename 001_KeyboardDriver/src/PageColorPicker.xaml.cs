@@ -197,6 +197,7 @@ namespace KeyboardDriver
             }
             var bitmap = Rgb24ToBitmap(mask_w, mask_h, rgbBuf);
             ImageSource imgSrc = ChangeBitmapToImageSource(bitmap);
+            bitmap.Dispose();
             return imgSrc;
         }
 

@@ -365,7 +365,7 @@ namespace KeyboardDriver.Pages
                 else if (FunctionKeySelectIndex == 3)  //轴灯一键设置
                 {
                     keyparam.FunctionId = (byte)BelteTor.FunctionIds.Light_OptimalMode;
-                     keyparam.Data[1] = 1;
+                    keyparam.Data[0] = 1;
                 }
                 else if (FunctionKeySelectIndex == 4) // 恢复灯光
                 {

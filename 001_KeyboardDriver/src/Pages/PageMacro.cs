@@ -69,7 +69,7 @@ namespace KeyboardDriver.Pages
             _keyInfors = new List<KeyInfo>();
             _currentTime = 0;
             _keyItem = new List<string>();
-            if (lvMarcoItem.Items.Count==0)
+            if (_mainWnd.MacroInfos.Count==0)
             {
                 btnStartRecord.IsEnabled = false;
             }
@@ -154,7 +154,10 @@ namespace KeyboardDriver.Pages
                 {
                     removeList.Add(_macroInfos[i]);
                 }
-                CheckMacroEvent(ref _macroInfos[i].KeyInfors);
+                else
+                {
+                    CheckMacroEvent(ref _macroInfos[i].KeyInfors);
+                }
             }
             for (int i = 0; i < removeList.Count; i++)
             {
@@ -310,7 +313,8 @@ namespace KeyboardDriver.Pages
                 {
                     if (cbxFixedDelay.IsChecked.Value)
                     {
-                        keyDelayInfo.Delay = int.Parse(tbkDelay.Text);
+                        // An emptied delay box counts as no delay.
+                        int.TryParse(tbkDelay.Text, out keyDelayInfo.Delay);
                         keyDelayInfo.Type = MacroEventType.Delay;
                         keyDelayInfo.GetInforString();
                         _keyInformation.Add(keyDelayInfo);
@@ -532,7 +536,7 @@ namespace KeyboardDriver.Pages
             _keyInformation.Insert(index, keyInfo);
             _keyInformation.Insert(index+1, delayEvent);
             _keyInformation.Insert(index+2, keyInfoUp);
-            _keyInformation.Insert(index+3, delayEvent);
+            _keyInformation.Insert(index+3, (KeyInfo)delayEvent.Clone());
         }
         /// <summary>
         /// 添加延时

@@ -105,23 +105,23 @@ namespace KeyboardDriver.Pages.PageAdvance
                 switch (int.Parse(rb.Tag.ToString()))
                 {
                     case 0:
-                        if (_selKeyParam != null)
+                        if (_selKeyParam.KeyText != null)
                             _keyParam.DKS_Key1 = _selKeyParam.KeyCode;
                         break;
                     case 1:
-                        if (_selKeyParam != null)
+                        if (_selKeyParam.KeyText != null)
                             _keyParam.DKS_Key2 = _selKeyParam.KeyCode;
                         break;
                     case 2:
-                        if (_selKeyParam != null)
+                        if (_selKeyParam.KeyText != null)
                             _keyParam.DKS_Key3 = _selKeyParam.KeyCode;
                         break;
                     case 3:
-                        if (_selKeyParam != null)
+                        if (_selKeyParam.KeyText != null)
                             _keyParam.DKS_Key4 = _selKeyParam.KeyCode;
                         break;
                 }
-                if (_selKeyParam != null)
+                if (_selKeyParam.KeyText != null)
                     rb.Content = _selKeyParam.KeyText;
             }
             _radbtn = rb;

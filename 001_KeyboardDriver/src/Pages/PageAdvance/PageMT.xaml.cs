@@ -113,14 +113,14 @@ namespace KeyboardDriver.Pages.PageAdvance
             switch (int.Parse(rb.Tag.ToString()))
             {
                 case 0:
-                    if (_selKeyParam != null)
+                    if (_selKeyParam.KeyText != null)
                     {
                         rdBtnMT1.Content = rb.Content = _selKeyParam.KeyText;
                         _keyParam.DKS_Key1 = _selKeyParam.KeyCode;
                     }
                     break;
                 case 1:
-                    if (_selKeyParam != null)
+                    if (_selKeyParam.KeyText != null)
                     {
                         rdBtnMT2.Content = rb.Content = _selKeyParam.KeyText;
                         _keyParam.DKS_Key2 = _selKeyParam.KeyCode;

@@ -93,7 +93,7 @@ namespace KeyboardDriver.Pages.PageAdvance
         private void RadioButton_Checked(object sender, RoutedEventArgs e)
         {
             _radioButton = sender as RadioButton;
-            if (_selKeyParam != null)
+            if (_selKeyParam.KeyText != null)
             {
                 rbtTgl.Content = _selKeyParam.KeyText;
                 _keyParam.DKS_Key1 = _selKeyParam.KeyCode;
