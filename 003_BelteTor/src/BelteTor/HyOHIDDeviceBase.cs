@@ -772,10 +772,11 @@ namespace BelteTor
                         else
                         {
                             HidDevice.GetSideLedEffect(sel_profile, deviceParam.RegionId, ref effect, ref deviceParam.Brightness);
-                            if (!deviceParam.Compare(targetParam))
+                            // The device answers in side LED codes, so the profile's effect is converted before the two are compared.
+                            byte sideEffect = !IsStripLed ? HyOHIDLedEffectConvertToHyOHIDSideLedEffect(targetParam.ActiveEffect) : HyOHIDLedEffectConvertToHyOHIDSideLedEffectV2(targetParam.ActiveEffect);
+                            if (effect != sideEffect || !deviceParam.Compare(targetParam))
                             {
-                                effect = !IsStripLed ? HyOHIDLedEffectConvertToHyOHIDSideLedEffect(targetParam.ActiveEffect) : HyOHIDLedEffectConvertToHyOHIDSideLedEffectV2(targetParam.ActiveEffect);
-                                result = HidDevice.SetSideLedEffect(sel_profile, targetParam.RegionId, effect);
+                                result = HidDevice.SetSideLedEffect(sel_profile, targetParam.RegionId, sideEffect);
                             }
                         }
                     }
