@@ -1424,7 +1424,6 @@ namespace BelteTor
             {
                 MacroId = marcoId;
                 MacroLen = marcoLen;
-                MacroData = marcoData;
                 StartAddress = startAddress;
                 MacroData = marcoData ?? new List<byte>();
             }
