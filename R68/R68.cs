@@ -114,7 +114,7 @@ namespace BelteTor
         /// Same as the parameterless constructor, with an extra object handed to the base class as
         /// well.
         /// </summary>
-        public R68(object obj) : base(0x2e3c, 0x5745, obj) { }
+        public R68(object deviceObject) : base(0x2e3c, 0x5745, deviceObject) { }
         /// <summary>
         /// Row tops are 50 pixels apart. Each row is 40 pixels high, so this leaves a 10 pixel
         /// vertical gap between rows. Static fields are initialised in text order, and each row
