@@ -117,12 +117,12 @@ namespace BelteTor
             new KeyButtonInformation(79, "Right", 750, Row6, WIDTH, HEIGHT, 1),
         };
 
-        public M90_RT() : base((ushort)0x2E3C, (ushort)0x5745)
+        public M90_RT() : base(0x2E3C, 0x5745)
         {
 
         }
 
-        public M90_RT(object obj) : base((ushort)0x2E3C, (ushort)0x5745, obj)
+        public M90_RT(object deviceObject) : base(0x2E3C, 0x5745, deviceObject)
         {
         }
 
