@@ -120,10 +120,9 @@ namespace LangLibrary
                 var item = s_resourceDictionary.Cast<DictionaryEntry>().FirstOrDefault(r => r.Key.ToString() == key);
                 if (item.Value != null)
                 {
-                    result = item.Value.ToString();
                     // With prefix "(", suffix ")" and entry text X, the result is "(X)"; a missing
                     // key returns plain "keyError" without them.
-                    result = string.Format("{0}{1}{2}", prefix, item.Value.ToString(), suffix);
+                    result = string.Format("{0}{1}{2}", prefix, item.Value, suffix);
                 }
                 else result = "keyError";
             }
