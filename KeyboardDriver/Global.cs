@@ -290,17 +290,17 @@ namespace KeyboardDriver
                         tempNv = queueDevChangedParam.Dequeue();
                     }
 
-                    MainWndHadle.Dispatcher.Invoke(new Action(delegate
+                    MainWndHandle.Dispatcher.Invoke(new Action(delegate
                     {
-                        MainWndHadle.WelverenDeviceChanged(tempNv.ChangeType, tempNv.Vid, tempNv.Pid, tempNv.DevType);
+                        MainWndHandle.WelverenDeviceChanged(tempNv.ChangeType, tempNv.Vid, tempNv.Pid, tempNv.DevType);
                     }));
                 }
 
                 // Runs once after the queue is empty, so several changes lead to only one
                 // reselection.
-                MainWndHadle.Dispatcher.Invoke(new Action(delegate
+                MainWndHandle.Dispatcher.Invoke(new Action(delegate
                 {
-                    MainWndHadle.SetCurrentDevice();
+                    MainWndHandle.SetCurrentDevice();
                 }));
                 // Only now may the next report start a new drain thread.
                 s_deviceChanging = false;
@@ -453,7 +453,7 @@ namespace KeyboardDriver
         /// The change thread reaches the window through this field, so it must be set before device
         /// monitoring starts.
         /// </summary>
-        public static MainWindow MainWndHadle;
+        public static MainWindow MainWndHandle;
         public static int SelectedDeviceId;
 
         /// <summary>

@@ -168,7 +168,7 @@ namespace KeyboardDriver
             Number = 0,
             Custom = 255,
         }
-        public static readonly RoutedEvent InputFinshedEvent;
+        public static readonly RoutedEvent InputFinishedEvent;
         private readonly string[] _regexArray = new string[]
         {
             "^[0-9]$",
@@ -181,7 +181,7 @@ namespace KeyboardDriver
 
         static InputTextBox()
         {
-            InputFinshedEvent = EventManager.RegisterRoutedEvent("InputFinshed", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(InputTextBox));
+            InputFinishedEvent = EventManager.RegisterRoutedEvent("InputFinished", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(InputTextBox));
         }
 
         public InputTextBox()
@@ -210,10 +210,10 @@ namespace KeyboardDriver
         private void InitControl()
         {
         }
-        public event RoutedEventHandler InputFinshed
+        public event RoutedEventHandler InputFinished
         {
-            add { this.AddHandler(InputFinshedEvent, value); }
-            remove { this.RemoveHandler(InputFinshedEvent, value); }
+            add { this.AddHandler(InputFinishedEvent, value); }
+            remove { this.RemoveHandler(InputFinishedEvent, value); }
         }
         private void TbInput_PreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
@@ -221,7 +221,7 @@ namespace KeyboardDriver
 
             if ("\r" == text)
             {
-                System.Windows.RoutedEventArgs args = new System.Windows.RoutedEventArgs(InputFinshedEvent);
+                System.Windows.RoutedEventArgs args = new System.Windows.RoutedEventArgs(InputFinishedEvent);
                 this.RaiseEvent(args);
                 return;
             }

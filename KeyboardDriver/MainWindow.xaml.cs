@@ -1,7 +1,7 @@
 /*
  * Main window of a frameless keyboard configuration tool that shows device pages when a supported
  * keyboard is present and a disconnected message otherwise. The constructor sets
- * Global.MainWndHadle and starts device monitoring. Once the Win32 handle exists, USB
+ * Global.MainWndHandle and starts device monitoring. Once the Win32 handle exists, USB
  * device-change messages are routed through WndProc into Global's arrival and removal helpers.
  * WelverenDeviceChanged and SetCurrentDevice decide whether to rebuild the pages or show the
  * disconnected view. Navigation events from Global swap a freshly built page into frameFunction. A
@@ -45,7 +45,7 @@ namespace KeyboardDriver
             this.Unloaded += new RoutedEventHandler(this.MainWindow_Unloaded);
             this.SourceInitialized += new EventHandler(this.MainWindow_SourceInitialized);
             // The window registers itself in Global before device monitoring starts.
-            Global.MainWndHadle = this;
+            Global.MainWndHandle = this;
             Global.StartMonitorDevice();
             this.SystemButtonBinding();
             // InitWnd calls Global.Init before InitTray reads Global.Ini, so this order is kept.

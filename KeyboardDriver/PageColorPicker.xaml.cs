@@ -56,10 +56,10 @@ namespace KeyboardDriver
             SetColorPosition(CurrentColorData.ColorValue);
             tbRed.TextChanged += tbRgbValue_TextChanged;
             tbRed.LostFocus += tbHex_LostFocus;
-            tbRed.InputFinshed += TbRgbValue_InputFinshed;
+            tbRed.InputFinished += TbRgbValue_InputFinished;
             tbGreen.TextChanged += tbRgbValue_TextChanged;
             tbGreen.LostFocus += tbHex_LostFocus;
-            tbGreen.InputFinshed += TbRgbValue_InputFinshed;
+            tbGreen.InputFinished += TbRgbValue_InputFinished;
             tbBlue.TextChanged += tbRgbValue_TextChanged;
             tbBlue.LostFocus += tbHex_LostFocus;
             sliderColorSelect.AddHandler(Slider.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(sliderColorSelect_PreviewMouseLeftButtonDown), true);
@@ -69,17 +69,17 @@ namespace KeyboardDriver
         {
             tbRed.TextChanged -= tbRgbValue_TextChanged;
             tbRed.LostFocus -= tbHex_LostFocus;
-            tbRed.InputFinshed -= TbRgbValue_InputFinshed;
+            tbRed.InputFinished -= TbRgbValue_InputFinished;
             tbGreen.TextChanged -= tbRgbValue_TextChanged;
             tbGreen.LostFocus -= tbHex_LostFocus;
-            tbGreen.InputFinshed -= TbRgbValue_InputFinshed;
+            tbGreen.InputFinished -= TbRgbValue_InputFinished;
             tbBlue.TextChanged -= tbRgbValue_TextChanged;
             tbBlue.LostFocus -= tbHex_LostFocus;
             sliderColorSelect.RemoveHandler(Slider.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(sliderColorSelect_PreviewMouseLeftButtonDown));
             sliderColorSelect.RemoveHandler(Slider.PreviewMouseLeftButtonUpEvent, new MouseButtonEventHandler(sliderColorSelect_PreviewMouseLeftButtonUp));
         }
 
-        private void TbRgbValue_InputFinshed(object sender, RoutedEventArgs e)
+        private void TbRgbValue_InputFinished(object sender, RoutedEventArgs e)
         {
             InputTextBox tb = sender as InputTextBox;
             TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Next);
@@ -263,9 +263,9 @@ namespace KeyboardDriver
             if (!_colorPickUnitButtonDown)
             {
                 //回算Slider坐标，背景
-                double persent = _linearGradientBrush.GradientStops.GetRelativeOffset(color, _gradientColors);
-                sliderColorSelect.Value = persent * (sliderColorSelect.Maximum + 1 - sliderColorSelect.Minimum);
-                Color baseColor = _linearGradientBrush.GradientStops.GetRelativeColor(persent);
+                double percent = _linearGradientBrush.GradientStops.GetRelativeOffset(color, _gradientColors);
+                sliderColorSelect.Value = percent * (sliderColorSelect.Maximum + 1 - sliderColorSelect.Minimum);
+                Color baseColor = _linearGradientBrush.GradientStops.GetRelativeColor(percent);
                 this.cvBaseColor.Background = new SolidColorBrush(baseColor);
                 this.imgMask.Source = GetColorPanelImage(baseColor);
                 //回算"取色单元"坐标，小套子
@@ -383,8 +383,8 @@ namespace KeyboardDriver
             Slider slider = sender as Slider;
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                double persent = slider.Value / (slider.Maximum + 1 - slider.Minimum);
-                Color baseColor = _linearGradientBrush.GradientStops.GetRelativeColor(persent);
+                double percent = slider.Value / (slider.Maximum + 1 - slider.Minimum);
+                Color baseColor = _linearGradientBrush.GradientStops.GetRelativeColor(percent);
                 this.cvBaseColor.Background = new SolidColorBrush(baseColor);
                 this.imgMask.Source = GetColorPanelImage(baseColor);
                 CurrentColorData.ColorValue = GetPointColor((int)colorPickerUnit.Width, (int)colorPickerUnit.Height, this._currentPt);
@@ -394,11 +394,11 @@ namespace KeyboardDriver
         private void colorPickerUnit_MouseMove(object sender, MouseEventArgs e)
         {
             Border border = sender as Border;
-            POINT poitTemp = new POINT();
-            GetCursorPos(out poitTemp);
-            Point ptCur = new Point(poitTemp.X, poitTemp.Y);
-            GeneralTransform generalTransform1 = border.TransformToAncestor((Visual)_window);
-            Point ptSrc = generalTransform1.Transform(this._window.PointToScreen(new Point(0, 0)));
+            POINT pointTemp = new POINT();
+            GetCursorPos(out pointTemp);
+            Point ptCur = new Point(pointTemp.X, pointTemp.Y);
+            GeneralTransform generalTransform = border.TransformToAncestor((Visual)_window);
+            Point ptSrc = generalTransform.Transform(this._window.PointToScreen(new Point(0, 0)));
             double x = ptCur.X - ptSrc.X;
             double y = ptCur.Y - ptSrc.Y;
             if (y > border.Height / 2)

@@ -45,18 +45,18 @@ namespace KeyboardDriver
         /// Stays false while InitButtonInfo sets up controls, so ticking a direction during loading
         /// does not send a command; it is set true once loading ends.
         /// </summary>
-        private bool _isMasul = false;
+        private bool _isManual = false;
         /// <summary>
         /// The first PickColorChanged call only sets this to true and saves nothing to the device;
         /// every later call saves.
         /// </summary>
-        private bool _isColorMasul = false;
+        private bool _isColorManual = false;
         private PageColorPicker _pageColorPicker;
         private Color _color;
 
         /// <summary>
         /// Colours of the region-1 LED parameter from the current profile. PickColorChanged,
-        /// PickColorComfirm and RefreshPickColor all index entry 0, so they rely on the list
+        /// PickColorConfirm and RefreshPickColor all index entry 0, so they rely on the list
         /// holding at least one colour.
         /// </summary>
         public ObservableCollection<Color> CurrentColorList;
@@ -145,7 +145,7 @@ namespace KeyboardDriver
             HyOHIDKeyboard kb = _device as HyOHIDKeyboard;
             if (kb != null)
             {
-                _isMasul = false;
+                _isManual = false;
                 // With one region or none, the side-effect column is collapsed to zero width.
                 if (kb.RegionList.Count <= 1)
                 {
@@ -211,11 +211,11 @@ namespace KeyboardDriver
                         RefreshSpeed(profile.Speed);
                         RefreshBrightness(profile.Brightness);
                         // RefreshDire ticks a radio button, which fires cbkDire_Checked, but
-                        // _isMasul is still false, so nothing is sent.
+                        // _isManual is still false, so nothing is sent.
                         RefreshDire(profile.Flag);
                     }
                 }
-                _isMasul = true;
+                _isManual = true;
             }
 
             // This instance is used only for its LedSideEffect list below.
@@ -296,8 +296,8 @@ namespace KeyboardDriver
             bdPickColor.Background = new SolidColorBrush(PickColor);
 
             // The picker reports live changes through PickColorChanged and confirmations through
-            // PickColorComfirm, and it is shown inside the Frame.
-            _pageColorPicker = new PageColorPicker(_mainWindow, PickColor, PickColorChanged, PickColorComfirm);
+            // PickColorConfirm, and it is shown inside the Frame.
+            _pageColorPicker = new PageColorPicker(_mainWindow, PickColor, PickColorChanged, PickColorConfirm);
             frameColorPicker.Navigate(_pageColorPicker);
         }
 
@@ -463,7 +463,7 @@ namespace KeyboardDriver
             {
                 // Ticks made while loading are ignored. The flag comes from the button's Tag and
                 // is sent without checking the result.
-                if (_isMasul)
+                if (_isManual)
                 {
                     HyOHIDKeyboard hk = _device as HyOHIDKeyboard;
                     if (hk != null)
@@ -505,7 +505,7 @@ namespace KeyboardDriver
         /// </summary>
         private void PickColorChanged(Color color)
         {
-            if (_isColorMasul)
+            if (_isColorManual)
             {
                 PickColor = color;
                 bdPickColor.Background = new SolidColorBrush(color);
@@ -517,14 +517,14 @@ namespace KeyboardDriver
             {
                 // The first callback is swallowed and neither recolours the swatch nor writes to
                 // the device.
-                _isColorMasul = true;
+                _isColorManual = true;
             }
         }
 
         /// <summary>
         /// 取色面板颜色点击确定之后
         /// </summary>
-        private void PickColorComfirm(Color color)
+        private void PickColorConfirm(Color color)
         {
             // Updates the swatch and the list only; nothing is sent to the device here.
             PickColor = color;

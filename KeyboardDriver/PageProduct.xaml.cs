@@ -47,7 +47,7 @@ namespace KeyboardDriver
         /// <summary>
         /// 初始化按键信息 - 使用虚方法以供派生类重写
         /// </summary>
-        public virtual void InitButtoInfor()
+        public virtual void InitButtonInfo()
         {
 
         }

@@ -49,7 +49,7 @@ namespace KeyboardDriver.Pages
                 rbLayer.Tag = i;
                 rbLayer.VerticalContentAlignment = VerticalAlignment.Center;
                 rbLayer.HorizontalContentAlignment = HorizontalAlignment.Center;
-                rbLayer.Checked += ButtonLawyer_Checked;
+                rbLayer.Checked += ButtonLayer_Checked;
 
                 if (i == 0)
                 {
@@ -101,7 +101,7 @@ namespace KeyboardDriver.Pages
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ButtonLawyer_Checked(object sender, RoutedEventArgs e)
+        private void ButtonLayer_Checked(object sender, RoutedEventArgs e)
         {
             RadioButton rb = sender as RadioButton;
             _isFnLayer = int.Parse(rb.Tag.ToString()) == 0 ? false : true;
@@ -210,7 +210,7 @@ namespace KeyboardDriver.Pages
         /// <summary>
         /// 初始化键值
         /// </summary>
-        public void InitButtonInfo()
+        public override void InitButtonInfo()
         {
             cvsButtons.Children.Clear();
 

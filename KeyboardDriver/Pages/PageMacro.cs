@@ -35,7 +35,7 @@ namespace KeyboardDriver.Pages
         List<KeyInfo> _keyInfors = null;
         MacroInfo _macroInfo = null;
         private const int MAX_MAC_LEN = 70;
-        KeyInfo _laseKeyInfo;
+        KeyInfo _lastKeyInfo;
         bool _isFirstIn = false;
         long _currentTime;
         int _currentLen = 0;
@@ -77,7 +77,7 @@ namespace KeyboardDriver.Pages
             {
                 _macroInfos = new ObservableCollection<MacroInfo>(_mainWnd.MacroInfos);
             }
-            _laseKeyInfo = new KeyInfo();
+            _lastKeyInfo = new KeyInfo();
             SetDeviceMacroInformation();
             InitControl();
         }
@@ -104,7 +104,7 @@ namespace KeyboardDriver.Pages
             }
             foreach (MacroInfo macro in _macroInfos)
                 CheckMacroEvent(ref macro.KeyInfors);
-            new Thread(CheckAllMacros1).Start();
+            new Thread(SaveAllMacros).Start();
         }
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
@@ -186,7 +186,7 @@ namespace KeyboardDriver.Pages
                 }
             }
         }
-        public void CheckAllMacros1()
+        public void SaveAllMacros()
         {
             _mainWnd.MacroInfos = new List<MacroInfo>(_macroInfos);
             _mainWnd.SaveMacros();
@@ -307,7 +307,7 @@ namespace KeyboardDriver.Pages
                 default:
                     break;
             }
-            if (keyInfo.KeyId!=_laseKeyInfo.KeyId||keyInfo.Flag!=_laseKeyInfo.Flag)
+            if (keyInfo.KeyId!=_lastKeyInfo.KeyId||keyInfo.Flag!=_lastKeyInfo.Flag)
             {
                 if (_isFirstIn==false)
                 {
@@ -338,7 +338,7 @@ namespace KeyboardDriver.Pages
                 _keyInformation.Add(keyInfo);
             }
             _isFirstIn = false;
-            _laseKeyInfo=keyInfo;
+            _lastKeyInfo=keyInfo;
             return HookClass.CallNextHookEx(_hook, nCode, wParam, lparam);
         }
         private void btnStartRecord_Click(object sender, RoutedEventArgs e)

@@ -167,9 +167,9 @@ namespace KeyboardDriver.Pages.PageAdvance
             }
         }
 
-        public void AnnlysisDKS(ref HyKeyParam keyParam)
+        public void AnalyseDKS(ref HyKeyParam keyParam)
         {
-            byte[] DKS_Annlysed = new byte[4];
+            byte[] dksAnalysed = new byte[4];
             for (int j = 0; j < 7; j++)
             {
                 for (int i = 0; i < 4; i++)
@@ -181,17 +181,17 @@ namespace KeyboardDriver.Pages.PageAdvance
                             CheckBox cb = item as CheckBox;
                             if (7 * i + j == int.Parse(cb.Tag.ToString()))
                             {
-                                DKS_Annlysed[i] = cb.IsChecked.Value == true ? (byte)(DKS_Annlysed[i] | DKS_FLAG[j]) : DKS_Annlysed[i];
+                                dksAnalysed[i] = cb.IsChecked.Value == true ? (byte)(dksAnalysed[i] | DKS_FLAG[j]) : dksAnalysed[i];
 
                             }
                         }
                     }
                 }
             }
-            keyParam.TriggerCondition1 = DKS_Annlysed[0];
-            keyParam.TriggerCondition2 = DKS_Annlysed[1];
-            keyParam.TriggerCondition3 = DKS_Annlysed[2];
-            keyParam.TriggerCondition4 = DKS_Annlysed[3];
+            keyParam.TriggerCondition1 = dksAnalysed[0];
+            keyParam.TriggerCondition2 = dksAnalysed[1];
+            keyParam.TriggerCondition3 = dksAnalysed[2];
+            keyParam.TriggerCondition4 = dksAnalysed[3];
         }
         public void GetDksCheckFlag(HyKeyParam keyParam)
         {
@@ -224,7 +224,7 @@ namespace KeyboardDriver.Pages.PageAdvance
 
                 _keyParam.FunctionId = HyKeyTravelFunctionIndex.DualKeyTrigger;
                 _keyParam.WorkMode = (byte)0x20;
-                AnnlysisDKS(ref _keyParam);
+                AnalyseDKS(ref _keyParam);
                 if (PageTravelBase.SaveAdvance != null)
                 {
                     PageTravelBase.SaveAdvance(_keyParam);
