@@ -397,7 +397,7 @@ namespace KeyboardDriver
             POINT pointTemp = new POINT();
             GetCursorPos(out pointTemp);
             Point ptCur = new Point(pointTemp.X, pointTemp.Y);
-            GeneralTransform generalTransform = border.TransformToAncestor((Visual)_window);
+            GeneralTransform generalTransform = border.TransformToAncestor(_window);
             Point ptSrc = generalTransform.Transform(this._window.PointToScreen(new Point(0, 0)));
             double x = ptCur.X - ptSrc.X;
             double y = ptCur.Y - ptSrc.Y;

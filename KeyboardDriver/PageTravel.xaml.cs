@@ -113,7 +113,7 @@ namespace KeyboardDriver
                         // special style and a semi-transparent blue background. It also sets
                         // IsEnabled false, which in WPF stops the box from taking mouse input, so
                         // it cannot be toggled by click or drag.
-                        if (k.WorkMode==32)
+                        if (k.WorkMode == (byte)OHIDWorkModeParam.DKS)
                         {
                             kparams[i].KeyFuncText = "DKS";
                             chkbox.Style = (Style)FindResource("CheckBoxStyle_Key_Spec");
@@ -122,7 +122,7 @@ namespace KeyboardDriver
                             chkbox.IsEnabled = false;
                             break;
                         }
-                        else if (k.WorkMode == 1)
+                        else if (k.WorkMode == (byte)OHIDWorkModeParam.MT)
                         {
                             kparams[i].KeyFuncText = "MT";
                             chkbox.Style = (Style)FindResource("CheckBoxStyle_Key_Spec");
@@ -131,7 +131,7 @@ namespace KeyboardDriver
                             chkbox.IsEnabled = false;
                             break;
                         }
-                        else if (k.WorkMode == 2)
+                        else if (k.WorkMode == (byte)OHIDWorkModeParam.TGL)
                         {
                             kparams[i].KeyFuncText = "TGL";
                             chkbox.Style = (Style)FindResource("CheckBoxStyle_Key_Spec");
@@ -140,10 +140,10 @@ namespace KeyboardDriver
                             chkbox.IsEnabled = false;
                             break;
                         }
-                        else if (k.WorkMode == 11
-                                ||k.WorkMode == 12
-                                ||k.WorkMode == 13
-                                ||k.WorkMode == 14)
+                        else if (k.WorkMode == (byte)OHIDWorkModeParam.STMode1
+                                || k.WorkMode == (byte)OHIDWorkModeParam.STMode2
+                                || k.WorkMode == (byte)OHIDWorkModeParam.STMode3
+                                || k.WorkMode == (byte)OHIDWorkModeParam.STMode4)
                         {
                             kparams[i].KeyFuncText = "SOCD";
                             chkbox.Style = (Style)FindResource("CheckBoxStyle_Key_Spec");

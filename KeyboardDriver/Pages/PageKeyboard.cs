@@ -353,13 +353,13 @@ namespace KeyboardDriver.Pages
                 else if (FunctionKeySelectIndex == 1) //dpi 加
                 {
                     keyparam.FunctionId = (byte)BelteTor.FunctionIds.dpi;
-                    keyparam.Data[0] = (byte)1;
+                    keyparam.Data[0] = 1;
                     keyparam.Data[2] = 1;
                 }
                 else if (FunctionKeySelectIndex == 2) //dpi 减
                 {
                     keyparam.FunctionId = (byte)BelteTor.FunctionIds.dpi;
-                    keyparam.Data[0] = (byte)1;
+                    keyparam.Data[0] = 1;
                     keyparam.Data[2] = 0;
                 }
                 else if (FunctionKeySelectIndex == 3)  //轴灯一键设置

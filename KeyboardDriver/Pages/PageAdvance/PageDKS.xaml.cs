@@ -223,7 +223,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             {
 
                 _keyParam.FunctionId = HyKeyTravelFunctionIndex.DualKeyTrigger;
-                _keyParam.WorkMode = (byte)0x20;
+                _keyParam.WorkMode = (byte)OHIDWorkModeParam.DKS;
                 AnalyseDKS(ref _keyParam);
                 if (PageTravelBase.SaveAdvance != null)
                 {

@@ -136,7 +136,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             {
 
                 _keyParam.FunctionId = HyKeyTravelFunctionIndex.MT;
-                _keyParam.WorkMode = 0x01;
+                _keyParam.WorkMode = (byte)OHIDWorkModeParam.MT;
                 _keyParam.Delay_MT = (short)sldMtDelay.Value;
                 if (PageTravelBase.SaveAdvance != null)
                 {

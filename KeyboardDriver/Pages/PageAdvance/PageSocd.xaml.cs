@@ -124,19 +124,19 @@ namespace KeyboardDriver.Pages.PageAdvance
             {
                 case 0:
                     _keyParam.STMode = 0x0B;
-                    _keyParam.WorkMode = 0x0B;
+                    _keyParam.WorkMode = (byte)OHIDWorkModeParam.STMode1;
                     break;
                 case 1:
                     _keyParam.STMode = 0x0C;
-                    _keyParam.WorkMode = 0x0C;
+                    _keyParam.WorkMode = (byte)OHIDWorkModeParam.STMode2;
                     break;
                 case 2:
                     _keyParam.STMode = 0x0D;
-                    _keyParam.WorkMode = 0x0D;
+                    _keyParam.WorkMode = (byte)OHIDWorkModeParam.STMode3;
                     break;
                 case 3:
                     _keyParam.STMode = 0x0E;
-                    _keyParam.WorkMode = 0x0E;
+                    _keyParam.WorkMode = (byte)OHIDWorkModeParam.STMode4;
                     break;
 
             }

@@ -36,7 +36,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             }
 
             sldSTGLDelay.Value = _keyParam.Delay_TGL;
-            sldSTGLDelay.Tag = $"{(double)sldSTGLDelay.Value}ms";
+            sldSTGLDelay.Tag = $"{sldSTGLDelay.Value}ms";
 
             if (_keyParam.FunctionId == HyKeyTravelFunctionIndex.HyToggle)
             {
@@ -70,7 +70,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             sldSTGLDelay.Minimum = 100;
             sldSTGLDelay.Maximum = 1000;
             sldSTGLDelay.Value = 120;
-            sldSTGLDelay.Tag = $"{(double)sldSTGLDelay.Value}ms";
+            sldSTGLDelay.Tag = $"{sldSTGLDelay.Value}ms";
         }
 
         private void KeyBindingButton_Checked(object sender, RoutedEventArgs e)
@@ -105,7 +105,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             if (_keyParam != null)
             {
                 _keyParam.FunctionId = HyKeyTravelFunctionIndex.HyToggle;
-                _keyParam.WorkMode = 2;
+                _keyParam.WorkMode = (byte)OHIDWorkModeParam.TGL;
                 _keyParam.Delay_TGL = (short)sldSTGLDelay.Value;
                 if (PageTravelBase.SaveAdvance != null)
                 {
@@ -121,7 +121,7 @@ namespace KeyboardDriver.Pages.PageAdvance
 
         private void sldSTGLDelay_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            sldSTGLDelay.Tag = $"{(double)sldSTGLDelay.Value}ms";
+            sldSTGLDelay.Tag = $"{sldSTGLDelay.Value}ms";
         }
         private void DeleteButton_Click(object sender, RoutedEventArgs e)
         {
