@@ -226,8 +226,7 @@ namespace BelteTor
                 {
                     string audioMarco = item.Context ?? "";
                     temp.Context = audioMarco;
-                    string name2 = audioMarco;
-                    temp.Name = name2;
+                    temp.Name = audioMarco;
                 }
                 else if ((byte)DCS.LT_MARCO == item.FunctionId)
                 {
@@ -291,8 +290,7 @@ namespace BelteTor
                 {
                     string audioMarco = item.Context ?? "";
                     temp.Context = audioMarco;
-                    string name2 = audioMarco;
-                    temp.Name = name2;
+                    temp.Name = audioMarco;
                 }
                 else if ((byte)DCS.LT_MARCO == item.FunctionId)
                 {
@@ -356,8 +354,7 @@ namespace BelteTor
                     {
                         string audioMarco = item.Context ?? "";
                         temp.Context = audioMarco;
-                        string name2 = audioMarco;
-                        temp.Name = name2;
+                        temp.Name = audioMarco;
                     }
                     else if ((byte)DCS.LT_MARCO == item.FunctionId)
                     {
@@ -416,8 +413,7 @@ namespace BelteTor
                     {
                         string audioMarco = item.Context ?? "";
                         temp.Context = audioMarco;
-                        string name2 = audioMarco;
-                        temp.Name = name2;
+                        temp.Name = audioMarco;
                     }
                     else if ((byte)DCS.LT_MARCO == item.FunctionId)
                     {
@@ -683,15 +679,13 @@ namespace BelteTor
             int id = 0;
             foreach (var buttonParam in ObscProfiles[sel_profile_id].ButtonsParam)
             {
-                KeyButtonParamBase vTemp = buttonParam.ToKeyButtonParamBase(id, this);
-                ObscKeyButtons.Add(vTemp);
+                ObscKeyButtons.Add(buttonParam.ToKeyButtonParamBase(id, this));
                 ++id;
             }
             id = 0;
             foreach (var buttonParam in ObscProfiles[sel_profile_id].FnButtonsParam)
             {
-                KeyButtonParamBase vTemp = buttonParam.ToKeyButtonParamBase(id, this);
-                ObscFnKeyButtons.Add(vTemp);
+                ObscFnKeyButtons.Add(buttonParam.ToKeyButtonParamBase(id, this));
                 ++id;
             }
         }
