@@ -12,9 +12,9 @@ namespace BelteTor
         /// <param name="status">充电状态</param>
         /// <param name="currLevel">当前电量</param>
         /// <param name="maxLevel">最大电量</param>
-        /// <param name="critialLevel">临界电量</param>
+        /// <param name="criticalLevel">临界电量</param>
         /// <returns></returns>
-        public static bool GetBattery<T>(this T battery, ref byte status, ref byte currLevel, ref byte maxLevel, ref byte critialLevel) where T : IBattery
+        public static bool GetBattery<T>(this T battery, ref byte status, ref byte currLevel, ref byte maxLevel, ref byte criticalLevel) where T : IBattery
         {
             return false;
         }

@@ -757,7 +757,7 @@ namespace BelteTor
         }
         #endregion
         #region 数据目录及功能备份
-        public virtual bool CreateDataDirectory(string homeDirectiory)
+        public virtual bool CreateDataDirectory(string homeDirectory)
         {
             return true;
         }
@@ -1029,12 +1029,12 @@ namespace BelteTor
                 {
                     if (keyButtonParan.FunctionId == 210)
                     {
-                        bool isExoist = false;
+                        bool isExist = false;
                         foreach (TextBase text in ObscTexts)
                         {
                             if (text.ID == keyButtonParan.Data[0])
                             {
-                                isExoist = true;
+                                isExist = true;
                                 keyButtonParan.Context = text.Text;
                                 keyButtonParan.Name = text.Name;
                                 keyButtonParan.Data[1] = (text.SendText == true) ? (byte)1 : (byte)0;
@@ -1042,7 +1042,7 @@ namespace BelteTor
                                 break;
                             }
                         }
-                        if (!isExoist)
+                        if (!isExist)
                         {
                             keyButtonParan.Copy(KeyButtonDefaultProfiles[cnt]);
                             SetKeyButtonFunction(keyButtonParan.ToKeyButtonParamBase(cnt, this), profile, 0);
@@ -1056,12 +1056,12 @@ namespace BelteTor
                 {
                     if (keyButtonParan.FunctionId == 210)
                     {
-                        bool isExoist = false;
+                        bool isExist = false;
                         foreach (TextBase text in ObscTexts)
                         {
                             if (text.ID == keyButtonParan.Data[0])
                             {
-                                isExoist = true;
+                                isExist = true;
                                 keyButtonParan.Context = text.Text;
                                 keyButtonParan.Name = text.Name;
                                 keyButtonParan.Data[1] = (text.SendText == true) ? (byte)1 : (byte)0;
@@ -1069,7 +1069,7 @@ namespace BelteTor
                                 break;
                             }
                         }
-                        if (!isExoist)
+                        if (!isExist)
                         {
                             keyButtonParan.Copy(FnKeyButtonDefaultProfiles[cnt]);
                             SetKeyButtonFunction(keyButtonParan.ToKeyButtonParamBase(cnt, this), profile, 1);

@@ -26,7 +26,7 @@ namespace BelteTor
         public static extern IntPtr GetDC(IntPtr ptr);
 
         [DllImport("user32.dll")]
-        public static extern int GetSystemMetrics(int abc);
+        public static extern int GetSystemMetrics(int index);
 
         [DllImport("user32.dll")]
         public static extern IntPtr GetWindowDC(Int32 ptr);
@@ -104,7 +104,7 @@ namespace BelteTor
             }
         }
 
-        public static Bitmap GetScreenSnapshot2()
+        public static Bitmap GetVirtualScreenSnapshot()
         {
             Rectangle virtualScreenBounds = SystemInformation.VirtualScreen;
             if (virtualScreenBounds.Width == 0 || virtualScreenBounds.Height == 0)

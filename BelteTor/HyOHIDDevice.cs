@@ -261,7 +261,7 @@ namespace BelteTor
             return result;
         }
 
-        public bool GetSideLedEffce(byte profileId, byte ledId, ref byte efxId, ref byte brightness)
+        public bool GetSideLedEffect(byte profileId, byte ledId, ref byte efxId, ref byte brightness)
         {
             return HidDevice.GetSideLedEffect(profileId, ledId, ref efxId, ref brightness);
         }

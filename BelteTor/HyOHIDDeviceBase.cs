@@ -265,7 +265,7 @@ namespace BelteTor
             }
         }
 
-        public override bool CreateDataDirectory(string homeDirectiory)
+        public override bool CreateDataDirectory(string homeDirectory)
         {
             if (HidDevice != null && _isSNReady)
             {
@@ -280,7 +280,7 @@ namespace BelteTor
                     folderName = string.Format("{0}{1:X4}", SerialNumber, Pid);
                 }
 
-                dataDirectory = homeDirectiory + "\\" + folderName;
+                dataDirectory = homeDirectory + "\\" + folderName;
                 if (!Directory.Exists(dataDirectory))
                 {
                     Directory.CreateDirectory(dataDirectory);
@@ -290,12 +290,12 @@ namespace BelteTor
                 {
                     Directory.CreateDirectory(profileDirectory);
                 }
-                macroDirectory = homeDirectiory + "\\Macro";
+                macroDirectory = homeDirectory + "\\Macro";
                 if (!Directory.Exists(macroDirectory))
                 {
                     Directory.CreateDirectory(macroDirectory);
                 }
-                base.CreateDataDirectory(homeDirectiory);
+                base.CreateDataDirectory(homeDirectory);
                 configFilePath = dataDirectory + "\\config.dat";
                 Ini = new IniOperator(configFilePath);
             }

@@ -192,7 +192,7 @@ namespace BelteTor
                     {
                         this.Context = "";
                         this.Description = LangLibrary.Language.GetText(LangKey.CombineKey);
-                        bool refancy = false;
+                        bool isUnnamed = false;
                         //组合键自带快捷键
                         if (keyParam.Data[0] == 0)
                         {
@@ -222,11 +222,11 @@ namespace BelteTor
                         }
                         if (Context == "")
                         {
-                            refancy = true;
+                            isUnnamed = true;
 
                         }
 
-                        if (refancy)
+                        if (isUnnamed)
                         {
                             Description = LangLibrary.Language.GetText(LangKey.CombineKey);
                             int keyCode = 0;
@@ -286,7 +286,7 @@ namespace BelteTor
                 case FunctionIndex.TurboKey:
                     {
                         Description = Language.GetText(LangKey.TrubleKey);//连发键
-                        bool refancy = false;
+                        bool isUnnamed = false;
                         //组合键自带快捷键
                         if (keyParam.Data[0] == 0)
                         {
@@ -300,10 +300,10 @@ namespace BelteTor
                         }
                         if (Context == "")
                         {
-                            refancy = true;
+                            isUnnamed = true;
 
                         }
-                        if (refancy)
+                        if (isUnnamed)
                         {
                             Description = Language.GetText(LangKey.CombineKey);
                             int keyCode = 0;

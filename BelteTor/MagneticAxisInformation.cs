@@ -9,9 +9,9 @@ namespace BelteTor
         public byte KeyFunctionIndex;
         public int GlobalTravel;
         public short KeyTrigger1;
-        public short KryTrigger2;
+        public short KeyTrigger2;
         public short KeyTrigger3;
-        public short KryTrigger4;
+        public short KeyTrigger4;
         public byte TriggerCondition1;
         public byte TriggerCondition2;
         public byte TriggerCondition3;

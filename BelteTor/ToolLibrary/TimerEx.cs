@@ -25,7 +25,7 @@ namespace ToolLibrary
             get { return _timerFrequence; }
         }
 
-        private static void Delay2(int mm)
+        private static void BusyWaitDelay(int mm)
         {
             if (mm > 0)
             {

@@ -373,7 +373,7 @@ namespace UsbHidDevice
             return result;
         }
 
-        public bool SetSingleKey(byte[] keys, byte[] layouts, short[] newKeys1)
+        public bool SetSingleKey(byte[] keys, byte[] layouts, short[] newKeys)
         {
             InitCmd(CmdWrite((byte)CommandIndex.CMD_KEY));
 
@@ -384,7 +384,7 @@ namespace UsbHidDevice
                 _package.Data[j] = keys[i];
                 _package.Data[j + 1] = 0x00;
                 _package.Data[j + 2] = layouts[i];
-                byte[] buffer = BitConverter.GetBytes(newKeys1[i]);
+                byte[] buffer = BitConverter.GetBytes(newKeys[i]);
                 _package.Data[j + 3] = buffer[0];
                 _package.Data[j + 4] = buffer[1];
                 j = j + 5;

@@ -617,34 +617,34 @@ namespace UsbHidDevice
                                     Capabilities.Usage == HyUsbHidDeviceOHID.USAGE)
                                 {
 
-                                    HyUsbHidDeviceOHID hySSetting = new HyUsbHidDeviceOHID();
-                                    hySSetting.Vid = attribute.VendorID;
-                                    hySSetting.Pid = attribute.ProductID;
-                                    hySSetting.Handle = h;
-                                    hySSetting.FwType = BelteTor.FirmwareType.HyOHID;
+                                    HyUsbHidDeviceOHID hidDevice = new HyUsbHidDeviceOHID();
+                                    hidDevice.Vid = attribute.VendorID;
+                                    hidDevice.Pid = attribute.ProductID;
+                                    hidDevice.Handle = h;
+                                    hidDevice.FwType = BelteTor.FirmwareType.HyOHID;
 
-                                    hySSetting.FilePath = path;
+                                    hidDevice.FilePath = path;
 
                                     // 获取描述
                                     IntPtr BufferSetreport = Marshal.AllocHGlobal((Int32)128);
                                     // 获取描述
                                     if (Win32API.UsbHidCtrl.HidD_GetProductString(h, BufferSetreport, 128) == true)
                                     {
-                                        hySSetting.ProductName = Marshal.PtrToStringAuto(BufferSetreport);
+                                        hidDevice.ProductName = Marshal.PtrToStringAuto(BufferSetreport);
                                     }
 
                                     if (Win32API.UsbHidCtrl.HidD_GetManufacturerString(h, BufferSetreport, 128) == true)
                                     {
-                                        hySSetting.Manufacturer = Marshal.PtrToStringAuto(BufferSetreport);
+                                        hidDevice.Manufacturer = Marshal.PtrToStringAuto(BufferSetreport);
                                     }
 
                                     if (Win32API.UsbHidCtrl.HidD_GetSerialNumberString(h, BufferSetreport, 128) == true)
                                     {
-                                        hySSetting.SerialNumber = Marshal.PtrToStringAuto(BufferSetreport);
+                                        hidDevice.SerialNumber = Marshal.PtrToStringAuto(BufferSetreport);
                                     }
                                     Marshal.FreeHGlobal(BufferSetreport);
                                     Win32API.UsbHidCtrl.HidD_FreePreparsedData(preparsedata);
-                                    list.Add(hySSetting);
+                                    list.Add(hidDevice);
                                     needclose = false;
                                 }
                                 else
