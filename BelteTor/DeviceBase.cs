@@ -1027,7 +1027,7 @@ namespace BelteTor
                 //Check文本信息
                 foreach (ProfileKeyButtonParam keyButtonParan in profile.ButtonsParam)
                 {
-                    if (keyButtonParan.FunctionId == 210)
+                    if (keyButtonParan.FunctionId == (byte)FunctionIndex.Text)
                     {
                         bool isExist = false;
                         foreach (TextBase text in ObscTexts)
@@ -1054,7 +1054,7 @@ namespace BelteTor
                 //Check文本信息
                 foreach (ProfileKeyButtonParam keyButtonParan in profile.FnButtonsParam)
                 {
-                    if (keyButtonParan.FunctionId == 210)
+                    if (keyButtonParan.FunctionId == (byte)FunctionIndex.Text)
                     {
                         bool isExist = false;
                         foreach (TextBase text in ObscTexts)

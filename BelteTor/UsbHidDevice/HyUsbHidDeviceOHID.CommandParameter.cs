@@ -36,7 +36,7 @@ namespace UsbHidDevice
                     strAction = "Set";
                 }
 
-                if (classId == (byte)0)
+                if (classId == 0)
                 {
                     strClass = "Device Information";
                     switch (cmd)

@@ -1455,7 +1455,7 @@ namespace UsbHidDevice
 
         public bool SetRtFunction(List<byte> keys, List<int> travels)
         {
-            InitCmd(CmdWrite((byte)30));
+            InitCmd(CmdWrite((byte)CommandIndex.CMD_RT));
             _package.Data = new byte[keys.Count * 5];
             int j = 0;
             for (int i = 0; i < keys.Count; i++)
@@ -1478,7 +1478,7 @@ namespace UsbHidDevice
 
         public bool SetRtFunction(List<byte> keys, int travels)
         {
-            InitCmd(CmdWrite((byte)30));
+            InitCmd(CmdWrite((byte)CommandIndex.CMD_RT));
             _package.Data = new byte[keys.Count * 5];
             int j = 0;
             for (int i = 0; i < keys.Count; i++)
@@ -1500,7 +1500,7 @@ namespace UsbHidDevice
         }
         public bool SetDtFunction(List<byte> keys, short travels)
         {
-            InitCmd(CmdWrite((byte)31));
+            InitCmd(CmdWrite((byte)CommandIndex.CMD_DT));
 
             _package.Data = new byte[keys.Count * 4];
             int j = 0;
@@ -1522,7 +1522,7 @@ namespace UsbHidDevice
 
         public bool SetDtFunctionMulti(List<short> keys, List<short> travels)
         {
-            InitCmd(CmdWrite((byte)31));
+            InitCmd(CmdWrite((byte)CommandIndex.CMD_DT));
 
             _package.Data = new byte[keys.Count * 4];
             int j = 0;
@@ -1544,7 +1544,7 @@ namespace UsbHidDevice
 
         public bool SetRtFunctionMulti(List<short> keys, List<int> travels)
         {
-            InitCmd(CmdWrite((byte)30));
+            InitCmd(CmdWrite((byte)CommandIndex.CMD_RT));
             _package.Data = new byte[keys.Count * 5];
             int j = 0;
             for (int i = 0; i < keys.Count; i++)
@@ -1567,7 +1567,7 @@ namespace UsbHidDevice
 
         public bool SetSingleGlobalTrigger(List<short> keys)
         {
-            InitCmd(CmdWrite((byte)28));
+            InitCmd(CmdWrite((byte)CommandIndex.CMD_NORMAL));
 
             _package.Data = new byte[keys.Count * 2];
             int j = 0;
