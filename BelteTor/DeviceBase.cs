@@ -1025,54 +1025,54 @@ namespace BelteTor
             {
                 int cnt = 0;
                 //Check文本信息
-                foreach (ProfileKeyButtonParam keyButtonParan in profile.ButtonsParam)
+                foreach (ProfileKeyButtonParam keyButtonParam in profile.ButtonsParam)
                 {
-                    if (keyButtonParan.FunctionId == (byte)FunctionIndex.Text)
+                    if (keyButtonParam.FunctionId == (byte)FunctionIndex.Text)
                     {
                         bool isExist = false;
                         foreach (TextBase text in ObscTexts)
                         {
-                            if (text.ID == keyButtonParan.Data[0])
+                            if (text.ID == keyButtonParam.Data[0])
                             {
                                 isExist = true;
-                                keyButtonParan.Context = text.Text;
-                                keyButtonParan.Name = text.Name;
-                                keyButtonParan.Data[1] = (text.SendText == true) ? (byte)1 : (byte)0;
+                                keyButtonParam.Context = text.Text;
+                                keyButtonParam.Name = text.Name;
+                                keyButtonParam.Data[1] = (text.SendText == true) ? (byte)1 : (byte)0;
                                 text.Binding++;
                                 break;
                             }
                         }
                         if (!isExist)
                         {
-                            keyButtonParan.Copy(KeyButtonDefaultProfiles[cnt]);
-                            SetKeyButtonFunction(keyButtonParan.ToKeyButtonParamBase(cnt, this), profile, 0);
+                            keyButtonParam.Copy(KeyButtonDefaultProfiles[cnt]);
+                            SetKeyButtonFunction(keyButtonParam.ToKeyButtonParamBase(cnt, this), profile, 0);
                         }
                     }
                     cnt++;
                 }
                 cnt = 0;
                 //Check文本信息
-                foreach (ProfileKeyButtonParam keyButtonParan in profile.FnButtonsParam)
+                foreach (ProfileKeyButtonParam keyButtonParam in profile.FnButtonsParam)
                 {
-                    if (keyButtonParan.FunctionId == (byte)FunctionIndex.Text)
+                    if (keyButtonParam.FunctionId == (byte)FunctionIndex.Text)
                     {
                         bool isExist = false;
                         foreach (TextBase text in ObscTexts)
                         {
-                            if (text.ID == keyButtonParan.Data[0])
+                            if (text.ID == keyButtonParam.Data[0])
                             {
                                 isExist = true;
-                                keyButtonParan.Context = text.Text;
-                                keyButtonParan.Name = text.Name;
-                                keyButtonParan.Data[1] = (text.SendText == true) ? (byte)1 : (byte)0;
+                                keyButtonParam.Context = text.Text;
+                                keyButtonParam.Name = text.Name;
+                                keyButtonParam.Data[1] = (text.SendText == true) ? (byte)1 : (byte)0;
                                 text.Binding++;
                                 break;
                             }
                         }
                         if (!isExist)
                         {
-                            keyButtonParan.Copy(FnKeyButtonDefaultProfiles[cnt]);
-                            SetKeyButtonFunction(keyButtonParan.ToKeyButtonParamBase(cnt, this), profile, 1);
+                            keyButtonParam.Copy(FnKeyButtonDefaultProfiles[cnt]);
+                            SetKeyButtonFunction(keyButtonParam.ToKeyButtonParamBase(cnt, this), profile, 1);
                         }
                     }
                     cnt++;

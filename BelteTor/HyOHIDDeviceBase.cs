@@ -1034,9 +1034,9 @@ namespace BelteTor
             return macro;
         }
 
-        public void ReadMemorryMacros(out List<HyFwMarco> menMacros)
+        public void ReadMemorryMacros(out List<HyFwMarco> memMacros)
         {
-            menMacros = new List<HyFwMarco>();
+            memMacros = new List<HyFwMarco>();
             if (HidDevice == null)
             {
                 return;
@@ -1049,8 +1049,8 @@ namespace BelteTor
                 {
                     break;
                 }
-                macro.Name = string.Format("Macro {0}", menMacros.Count);
-                menMacros.Add(macro);
+                macro.Name = string.Format("Macro {0}", memMacros.Count);
+                memMacros.Add(macro);
             }
         }
 

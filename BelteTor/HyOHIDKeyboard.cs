@@ -689,10 +689,10 @@ namespace BelteTor
                 ++id;
             }
         }
-        public bool GetKeyFunctionParamList(byte profileId, List<HyKeyParam> keyParams, short[] idList, ref List<ProfileKeyButtonParam> _listKeyParam, ref List<ProfileKeyButtonParam> _lisFnKeyParam)
+        public bool GetKeyFunctionParamList(byte profileId, List<HyKeyParam> keyParams, short[] idList, ref List<ProfileKeyButtonParam> listKeyParam, ref List<ProfileKeyButtonParam> listFnKeyParam)
         {
-            _listKeyParam.Clear();
-            _lisFnKeyParam.Clear();
+            listKeyParam.Clear();
+            listFnKeyParam.Clear();
             var isOk = true;
             int count = keyParams.Count;
             for (int i = 0; i < count; i++)
@@ -704,12 +704,12 @@ namespace BelteTor
                 KeyCodeToKeyData(keyParams[i], 0, ref functionId, ref data);
 
                 ProfileKeyButtonParam keyParam = new ProfileKeyButtonParam(keyId, functionId, data);
-                _listKeyParam.Add(keyParam);
+                listKeyParam.Add(keyParam);
 
                 KeyCodeToKeyData(keyParams[i], 1, ref functionId, ref data);
 
                 ProfileKeyButtonParam fnKeyParam = new ProfileKeyButtonParam(keyId, functionId, data);
-                _lisFnKeyParam.Add(fnKeyParam);
+                listFnKeyParam.Add(fnKeyParam);
             }
             return isOk;
         }

@@ -29,11 +29,11 @@ namespace BelteTor
         }
 
 
-        public KeyButtonInformation(int keyid, string ketText, double left, double top, double width, double height,
+        public KeyButtonInformation(int keyid, string keyText, double left, double top, double width, double height,
             double borderThickness = 1)
         {
             KeyId = keyid;
-            KeyText = ketText;
+            KeyText = keyText;
             Width = width;
             Height = height;
             Left = left;

@@ -155,15 +155,15 @@ namespace BelteTor
                 //光标连发
                 case FunctionIndex.TurboCursor:
                     Description = Language.GetText(LangKey.MacroTurboCursor);
-                    int tubleCursorX = DataConvert.ByteToShort(keyParam.Data[0], keyParam.Data[1]);
-                    int tubleCursorY = DataConvert.ByteToShort(keyParam.Data[2], keyParam.Data[3]);
-                    if (tubleCursorX == 0 && tubleCursorY < 0)
+                    int turboCursorX = DataConvert.ByteToShort(keyParam.Data[0], keyParam.Data[1]);
+                    int turboCursorY = DataConvert.ByteToShort(keyParam.Data[2], keyParam.Data[3]);
+                    if (turboCursorX == 0 && turboCursorY < 0)
                         Context = Language.GetText(LangKey.TurboCursorUp);//光标上
-                    else if (tubleCursorX == 0 && tubleCursorY > 0)
+                    else if (turboCursorX == 0 && turboCursorY > 0)
                         Context = Language.GetText(LangKey.TurboCursorDown);//光标下
-                    else if (tubleCursorX < 0 && tubleCursorY == 0)
+                    else if (turboCursorX < 0 && turboCursorY == 0)
                         Context = Language.GetText(LangKey.TurboCursorLeft);//光标左
-                    else if (tubleCursorX > 0 && tubleCursorY == 0)
+                    else if (turboCursorX > 0 && turboCursorY == 0)
                         Context = Language.GetText(LangKey.TurboCursorRight);//光标右
                     break;
                 //光标趋向

@@ -8,7 +8,7 @@ namespace ToolLibrary
     public class TimerEx
     {
         private static long _timerFrequence = 0;
-        [DllImport("kernel32.dll ")]
+        [DllImport("kernel32.dll")]
         public static extern bool QueryPerformanceCounter(ref long lpPerformanceCount);
 
         [DllImport("kernel32")]
