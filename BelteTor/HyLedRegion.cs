@@ -77,7 +77,7 @@ namespace BelteTor
         private Color[,] _ledMatrix;
         public Color[,] LedFramMatrix { get { return _ledMatrix; } }
 
-        public virtual string GetHyOHIDEffcetImage(byte effect)
+        public virtual string GetHyOHIDEffectImage(byte effect)
         {
             return HY_OHID_LED_EFFECT_IMAGES[effect];
         }

@@ -277,7 +277,7 @@ namespace BelteTor
         /// <summary>
         /// 设置氛围灯亮度
         /// </summary>
-        public virtual bool SetLedBrigtness(byte profileId, byte regionId, byte brightness)
+        public virtual bool SetLedBrightness(byte profileId, byte regionId, byte brightness)
         {
             int selectedId = RegionIdToSelectedId(regionId);
             ProfileLedParam ledParams = CurrentProfile.LedParams[selectedId];

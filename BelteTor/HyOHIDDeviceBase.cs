@@ -455,7 +455,7 @@ namespace BelteTor
             return result;
         }
 
-        public bool GetProfilesMuti()
+        public bool GetProfilesMulti()
         {
             byte currentId = 0;
             SaveMacros();

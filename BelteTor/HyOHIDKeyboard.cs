@@ -474,7 +474,7 @@ namespace BelteTor
             }
             return list;
         }
-        public ObservableCollection<TravelLabelParam> KeyParamToKeyTravelLabekParam()
+        public ObservableCollection<TravelLabelParam> KeyParamToKeyTravelLabelParam()
         {
             ObservableCollection<TravelLabelParam> list = new ObservableCollection<TravelLabelParam>();
             int count = KeyButtonInformations.Count;
@@ -2479,7 +2479,7 @@ namespace BelteTor
                 }
             }
         }
-        public void SetDynamicTravelStatues(bool open, byte delay)
+        public void SetDynamicTravelStatus(bool open, byte delay)
         {
             byte openValue = (byte)(open ? 0x01 : 0x00);
             HidDevice.SetKeyMonitor(openValue, delay);

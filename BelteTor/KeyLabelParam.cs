@@ -72,7 +72,7 @@ namespace BelteTor
             BackColor = "Transparent";
         }
 
-        public void SetKeyLabelParam(int id,KeyButtonParamBase keyParam, string keyStr, KeyButtonInformation buttonInformation, DeviceBase device, double radius = 0, double borderThinkness = 0, System.Windows.Media.PointCollection points = null)
+        public void SetKeyLabelParam(int id,KeyButtonParamBase keyParam, string keyStr, KeyButtonInformation buttonInformation, DeviceBase device, double radius = 0, double borderThickness = 0, System.Windows.Media.PointCollection points = null)
         {
             this.ID = id;
 
@@ -81,9 +81,9 @@ namespace BelteTor
                 CornerRadius = radius;
             }
 
-            if(borderThinkness != 0)
+            if(borderThickness != 0)
             {
-                BorderThickness = borderThinkness;
+                BorderThickness = borderThickness;
             }
 
             this.IsEnabled = keyParam.IsEnabled;

@@ -214,7 +214,7 @@ namespace BelteTor
 
         public bool IsLockWin = false;
 
-        public virtual void SetButtonlParam(int id, string content, int width, int height, double left, double top, bool isCustom)
+        public virtual void SetButtonParam(int id, string content, int width, int height, double left, double top, bool isCustom)
         {
             ID = id;
             Width = width;

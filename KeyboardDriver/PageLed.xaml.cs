@@ -317,7 +317,7 @@ namespace KeyboardDriver
                     {
                         _brightness = (_brightness - 1) > 0 ? (int)(_brightness - 1) : 0;
                         // The bars are repainted only when the device reports success.
-                        if (hk.SetLedBrigtness(0, 1, (byte)_brightness))
+                        if (hk.SetLedBrightness(0, 1, (byte)_brightness))
                         {
                             RefreshBrightness(_brightness);
                         }
@@ -341,7 +341,7 @@ namespace KeyboardDriver
                     if (_brightness != 4)
                     {
                         _brightness = (_brightness + 1) >= 4 ? 4 : (int)(_brightness + 1);
-                        if (hk.SetLedBrigtness(0, 1, (byte)_brightness))
+                        if (hk.SetLedBrightness(0, 1, (byte)_brightness))
                         {
                             RefreshBrightness(_brightness);
                         }

@@ -70,7 +70,7 @@ namespace KeyboardDriver
             // shown before is lost.
             cvsButtons.Children.Clear();
             //读入按键配置信息
-            ObservableCollection<TravelLabelParam> kparams = _keyboard.KeyParamToKeyTravelLabekParam();
+            ObservableCollection<TravelLabelParam> kparams = _keyboard.KeyParamToKeyTravelLabelParam();
             for (int i = 0; i < kparams.Count; i++)
             {
                 TravelCheckBox chkbox = new TravelCheckBox();

@@ -51,7 +51,7 @@ namespace UsbHidDevice
             }
         }
 
-        public virtual bool SetProfileCreat(byte profileId)
+        public virtual bool SetProfileCreate(byte profileId)
         {
             return false;
         }

@@ -30,7 +30,7 @@ namespace KeyboardDriver.Pages
         public void InitButtonInfo()
         {
             cvsButtons.Children.Clear();
-            foreach (TravelLabelParam param in Kbd.KeyParamToKeyTravelLabekParam())
+            foreach (TravelLabelParam param in Kbd.KeyParamToKeyTravelLabelParam())
             {
                 RadioButton rbtn = new RadioButton();
                 rbtn.GroupName = "Keys";
