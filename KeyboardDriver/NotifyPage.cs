@@ -26,20 +26,20 @@ namespace KeyboardDriver
         /// (for example "A" over "A") or null over null raises nothing. Without it, every call
         /// assigns and notifies.
         /// </summary>
-        protected void SetValue<T>(ref T propertyName, T value, bool setIfDiff = false, [CallerMemberName] string fatherPropertyName = "")
+        protected void SetValue<T>(ref T field, T value, bool setIfDiff = false, [CallerMemberName] string propertyName = "")
         {
             if (setIfDiff)
             {
-                if (propertyName != null ? !propertyName.Equals(value) : value != null)
+                if (field != null ? !field.Equals(value) : value != null)
                 {
-                    propertyName = value;
-                    NotifyPropertyChanged(fatherPropertyName);
+                    field = value;
+                    NotifyPropertyChanged(propertyName);
                 }
             }
             else
             {
-                propertyName = value;
-                NotifyPropertyChanged(fatherPropertyName);
+                field = value;
+                NotifyPropertyChanged(propertyName);
             }
         }
     }

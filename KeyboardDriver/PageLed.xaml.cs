@@ -116,20 +116,20 @@ namespace KeyboardDriver
         /// With setIfDiff false the field is always assigned and a notification always sent; with
         /// true, Equals decides, and null is compared by reference first so it never throws.
         /// </summary>
-        protected void SetValue<T>(ref T propertyName, T value, bool setIfDiff = false, [CallerMemberName] string fatherPropertyName = "")
+        protected void SetValue<T>(ref T field, T value, bool setIfDiff = false, [CallerMemberName] string propertyName = "")
         {
             if (setIfDiff)
             {
-                if ((propertyName != null && !propertyName.Equals(value)) || (propertyName == null && value != null))
+                if ((field != null && !field.Equals(value)) || (field == null && value != null))
                 {
-                    propertyName = value;
-                    NotifyPropertyChanged(fatherPropertyName);
+                    field = value;
+                    NotifyPropertyChanged(propertyName);
                 }
             }
             else
             {
-                propertyName = value;
-                NotifyPropertyChanged(fatherPropertyName);
+                field = value;
+                NotifyPropertyChanged(propertyName);
             }
         }
 

@@ -89,23 +89,23 @@ namespace KeyboardDriver
         /// <summary>
         /// 通过改变值后，触发代价类属性改变事件
         /// </summary>
-        protected void SetValue<T>(ref T propertyName, T value, bool setIfDiff = false, [System.Runtime.CompilerServices.CallerMemberName] string fatherPropertyName = "")
+        protected void SetValue<T>(ref T field, T value, bool setIfDiff = false, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = "")
         {
             // With setIfDiff false (the default) the field is always assigned and PropertyChanged
             // always fires; with true, assigning 5 over 5 does nothing, and null over null does
             // nothing.
             if (setIfDiff)
             {
-                if ((propertyName != null && !propertyName.Equals(value)) || (propertyName == null && value != null))
+                if ((field != null && !field.Equals(value)) || (field == null && value != null))
                 {
-                    propertyName = value;
-                    NotifyPropertyChanged(fatherPropertyName);
+                    field = value;
+                    NotifyPropertyChanged(propertyName);
                 }
             }
             else
             {
-                propertyName = value;
-                NotifyPropertyChanged(fatherPropertyName);
+                field = value;
+                NotifyPropertyChanged(propertyName);
             }
         }
         #endregion

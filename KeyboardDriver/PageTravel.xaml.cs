@@ -441,23 +441,23 @@ namespace KeyboardDriver
         /// Generic setter for backing fields; the compiler fills in the calling property's name.
         /// Without setIfDiff it always assigns and notifies.
         /// </summary>
-        protected void SetValue<T>(ref T propertyName, T value, bool setIfDiff = false, [CallerMemberName] string fatherPropertyName = "")
+        protected void SetValue<T>(ref T field, T value, bool setIfDiff = false, [CallerMemberName] string propertyName = "")
         {
             if (setIfDiff)
             {
                 // If the field is null, Equals is skipped and the value is assigned only when it
                 // is not null; otherwise it is assigned when Equals reports a difference. For
                 // example, a null field and a null value give no assignment and no event.
-                if (!propertyName?.Equals(value) ?? value != null)//为了判空
+                if (!field?.Equals(value) ?? value != null)//为了判空
                 {
-                    propertyName = value;
-                    NotifyPropertyChanged(fatherPropertyName); //注意自己加入的参数是不加的
+                    field = value;
+                    NotifyPropertyChanged(propertyName); //注意自己加入的参数是不加的
                 }
             }
             else
             {
-                propertyName = value;
-                NotifyPropertyChanged(fatherPropertyName); //注意自己加入的参数是不加的
+                field = value;
+                NotifyPropertyChanged(propertyName); //注意自己加入的参数是不加的
             }
         }
         #region 三个滑动部分

@@ -21,14 +21,14 @@ namespace ToolLibrary
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        protected void SetValue<T>(ref T propertyName, T value, bool setIfDiff = false, [CallerMemberName] string fatherPropertyName = "")
+        protected void SetValue<T>(ref T field, T value, bool setIfDiff = false, [CallerMemberName] string propertyName = "")
         {
-            if (setIfDiff && Equals(propertyName, value))
+            if (setIfDiff && Equals(field, value))
             {
                 return;
             }
-            propertyName = value;
-            NotifyPropertyChanged(fatherPropertyName);
+            field = value;
+            NotifyPropertyChanged(propertyName);
         }
     }
 }
