@@ -11,7 +11,7 @@ using System.Windows.Controls;
 
 namespace KeyboardDriver.Pages
 {
-    public partial class PageAdvanceBinding : PageAcvanceBase
+    public partial class PageAdvanceBinding : PageAdvanceBase
     {
         private HyKeyParam _selKey = null;
 

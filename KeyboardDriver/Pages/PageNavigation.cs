@@ -10,7 +10,7 @@ namespace KeyboardDriver.Pages
     /// </summary>
     public partial class PageNavigation : Page
     {
-        private List<RadioButton_Navigtion> _navigations;
+        private List<RadioButton_Navigation> _navigations;
 
         public PageNavigation(DeviceBase device)
         {
@@ -35,10 +35,10 @@ namespace KeyboardDriver.Pages
         public void InitPage()
         {
             wpContent.Children.Clear();
-            _navigations = new List<RadioButton_Navigtion>();
+            _navigations = new List<RadioButton_Navigation>();
             for (int i = 0; i < KeyString.NavigationStrings.Count; i++)
             {
-                RadioButton_Navigtion fd = new RadioButton_Navigtion(@"pack://application:,,,/Images/Controls/Navigation/Setting.png");
+                RadioButton_Navigation fd = new RadioButton_Navigation(@"pack://application:,,,/Images/Controls/Navigation/Setting.png");
                 RadioButton rb = new RadioButton();
                 rb.Width = 180;
                 rb.Height = 80;

@@ -11,7 +11,7 @@ namespace KeyboardDriver.Pages.PageAdvance
     public partial class PageDKS : Page
     {
         HyKeyParam _keyParam = null;
-        PageAcvanceBase.KeyCodeParam _selKeyParam = new PageAcvanceBase.KeyCodeParam();
+        PageAdvanceBase.KeyCodeParam _selKeyParam = new PageAdvanceBase.KeyCodeParam();
         RadioButton _radbtn = null;
         private byte[] DKS_FLAG = { 0x01, 0x02, 0x04, 0x18, 0x01 << 5, 0x01 << 6, 0x01 << 7 };
         private byte[] DKS = new byte[4];

@@ -10,7 +10,7 @@ namespace KeyboardDriver.Pages.PageAdvance
     public partial class PageMT : Page
     {
         HyKeyParam _keyParam = null;
-        PageAcvanceBase.KeyCodeParam _selKeyParam = new PageAcvanceBase.KeyCodeParam();
+        PageAdvanceBase.KeyCodeParam _selKeyParam = new PageAdvanceBase.KeyCodeParam();
         RadioButton _radioButton = null;
 
         #region 初始加载

@@ -8,7 +8,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using static KeyboardDriver.Pages.PageAdvance.PageAcvanceBase;
+using static KeyboardDriver.Pages.PageAdvance.PageAdvanceBase;
 
 namespace KeyboardDriver.Pages.PageAdvance
 {

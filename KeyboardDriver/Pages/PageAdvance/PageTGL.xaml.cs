@@ -12,7 +12,7 @@ namespace KeyboardDriver.Pages.PageAdvance
     {
 
         // 用于记录单击的键位按钮信息
-        private PageAcvanceBase.KeyCodeParam _selKeyParam = new PageAcvanceBase.KeyCodeParam();
+        private PageAdvanceBase.KeyCodeParam _selKeyParam = new PageAdvanceBase.KeyCodeParam();
         private HyKeyParam _keyParam = null;
         private RadioButton _radioButton = null;
 

@@ -7,11 +7,11 @@ using System.Xml.Serialization;
 
 namespace KeyboardDriver
 {
-    public class RadioButton_Navigtion
+    public class RadioButton_Navigation
     {
         public string ImgPath;
 
-        public RadioButton_Navigtion(string path)
+        public RadioButton_Navigation(string path)
         {
             ImgPath = path;
         }

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace KeyboardDriver.Pages.PageAdvance
 {
-    public class PageAcvanceBase : NotifyPage
+    public class PageAdvanceBase : NotifyPage
     {
         public HyOHIDKeyboard Kbd;
         public enum AdvanceFunctionIndex : int
@@ -15,7 +15,7 @@ namespace KeyboardDriver.Pages.PageAdvance
             MT,
             ST,
         }
-       public PageAcvanceBase(DeviceBase device)
+       public PageAdvanceBase(DeviceBase device)
         {
             Kbd = device as HyOHIDKeyboard;
         }
