@@ -1200,7 +1200,7 @@ namespace BelteTor
             int address;
             List<HyFwMarco> memMacros;
             ReadMemorryMacros(out memMacros);
-            List<MacroInfo> macroFiles = MacroFileOpearte.GetMacroFile();
+            List<MacroInfo> macroFiles = MacroFileOperate.GetMacroFile();
             _finalMacros.Clear();
             address = 0;
             foreach (MacroInfo macroInfo in macroFiles)

@@ -516,7 +516,7 @@ namespace KeyboardDriver
         public void GetDiskMacroInfors()
         {
             this.MacroInfos = new List<MacroInfo>();
-            this.MacroInfos = MacroFileOpearte.GetMacroFile();
+            this.MacroInfos = MacroFileOperate.GetMacroFile();
         }
 
         public void SaveMacros()
@@ -524,12 +524,12 @@ namespace KeyboardDriver
             // All macro files are deleted and rewritten. IDs are renumbered 0..n-1 in list order,
             // so after removing the middle of three macros the remaining two are saved as IDs 0
             // and 1.
-            MacroFileOpearte.DeleteAllMacro();
+            MacroFileOperate.DeleteAllMacro();
             int count = 0;
             foreach (var info in this.MacroInfos)
             {
                 info.ID = count;
-                MacroFileOpearte.SaveSerialMacroFile(info);
+                MacroFileOperate.SaveSerialMacroFile(info);
 
                 ++count;
             }

@@ -6,7 +6,7 @@ using System.IO;
 
 namespace BelteTor
 {
-    public class MacroFileOpearte
+    public class MacroFileOperate
     {
         public static bool SaveSerialMacroFile(MacroInfo macroInfo)
         {
